@@ -1,0 +1,7 @@
+/*
+ * An empty MonoBehaviour component with no fields or methods.
+ */
+using UnityEngine;
+
+public class CarCheckOut : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+public class ChangeMapArgs 
+{
+    /// <summary>
+    /// Holds the map identifier.
+    /// </summary>
+    public int MapID;
+}

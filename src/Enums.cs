@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty class that declares no fields, properties or methods.
+/// </summary>
+public class Enums
+{ }
