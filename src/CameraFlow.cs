@@ -46,7 +46,7 @@ public class CameraFlow : View
             return;
         }
         //Ready
-        if (Singleton<Game>.Instance.gState == GameState.Ready)
+        if (Singleton<Game>.Instance.gState == GameState.Default)
         {
             // Follows the player but keeps the current zoom.
             transform.position = new Vector3(Mathf.Lerp(transform.position.x, player.transform.position.x, Time.deltaTime * moveSpeed * 2f), transform.position.y, Mathf.Lerp(transform.position.z, player.transform.position.z, Time.deltaTime * moveSpeed * 2f));

@@ -1,13 +1,5 @@
 using UnityEngine;
 
-public enum LevelMode
-{
-    Collect,Rush,Shoot,Trap
-}
-public enum DifficultyMode
-{
-    Easy,Medium,Hard
-}
 public class GameModel : Model {
 
     //已解锁关卡

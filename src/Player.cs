@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
 
         gameDifficulty = DifficultyMode;
 
-        if (gameDifficulty == DifficultyMode.Novice)
+        if (gameDifficulty == DifficultyMode.Easy)
         {
             // Novice values overwrite the ones ChangeCar loaded from CarInfo; other modes keep
             // them, and they persist until the next ChangeCar.
@@ -123,7 +123,7 @@ public class Player : MonoBehaviour
     {
         // During Init the car circles on its own: constant force and a fixed yaw of 1.1 degrees
         // per physics step, with no player input.
-        if (Singleton<Game>.Instance.gState == GameState.Init)
+        if (Singleton<Game>.Instance.gState == GameState.Default)
         {
             rb.AddForce(transform.forward * speed_01 * Time.deltaTime);
             // Velocity decay is applied per physics step, not scaled by time, so changing the

@@ -14,16 +14,16 @@ public class StartUpCommand : Controller
         // through GetModel.
         RegisterModel(new GameModel());
 
-        RegisterController(EventDefine.E_EnterScene, typeof(EnterSceneCommand));
-        RegisterController(EventDefine.E_ExitScene, typeof(ExitSceneCommand));
-        RegisterController(EventDefine.E_GameStart, typeof(GameStartCommand));
-        RegisterController(EventDefine.E_Restart, typeof(RestartGameCommand));
-        RegisterController(EventDefine.E_GameOver, typeof(GameOverCommand));
+        RegisterController(Consts.E_EnterScene, typeof(EnterSceneCommand));
+        RegisterController(Consts.E_ExitScene, typeof(ExitSceneCommand));
+        RegisterController(Consts.E_GameStart, typeof(GameStartCommand));
+        RegisterController(Consts.E_Restart, typeof(RestartGameCommand));
+        RegisterController(Consts.E_GameOver, typeof(GameOverCommand));
         // These two events are registered by literal names, not EventDefine constants, so senders
         // must use the same strings.
         RegisterController("E_UpdateCoin", typeof(UpdateCoinCommnad));
         RegisterController("E_UpdateGem", typeof(UpdateGemCommnad));
-        RegisterController(EventDefine.E_CountDownComplete, typeof(CountDownCompleteCommand));
+        RegisterController(Consts.E_CountDownComplete, typeof(CountDownCompleteCommand));
 
         GetModel<GameModel>().Init();
 

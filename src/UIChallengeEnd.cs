@@ -100,7 +100,7 @@ public class UIChallengeEnd : View
     public void OnClickHome()
     {
         Game.Instance.Sound.PlayEffect("sfx_click");
-        Game.Instance.LoadScene(EnumSceneIndex.MainMenu);
+        Game.Instance.LoadScene(1);
     }
 
     public void OnClickGarage()

@@ -93,7 +93,7 @@ public class UILost : View
     public void OnClickHome()
     {
         Game.Instance.Sound.PlayEffect("sfx_click");
-        Game.Instance.LoadScene(EnumSceneIndex.MainMenu);
+        Game.Instance.LoadScene(1);
 
     }
 

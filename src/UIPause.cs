@@ -50,7 +50,7 @@ public class UIPause : View
         // into the menu.
         gModel.SlowDown = false;
         Time.timeScale = 1;
-        Game.Instance.LoadScene(EnumSceneIndex.MainMenu);
+        Game.Instance.LoadScene(1);
     }
 
     public void OnClickResume()

@@ -129,7 +129,7 @@ public class UIRun : View
         StartCoroutine(DisplayCount());
         StartCoroutine(UpdateLevelInfo());
 
-        if (gModel.gameDifficulty == EnumGameDifficulty.Easy)
+        if (gModel.gameDifficulty == DifficultyMode.Easy)
         {
             savedTime = Saver.GetLevelCompleteTimeToEasy(gModel.PlayLevelIndex);
         }

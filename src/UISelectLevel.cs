@@ -63,7 +63,7 @@ public class UISelectLevel : View
             levelBtns[i].GetComponent<Button>().onClick.RemoveAllListeners();
             // Assumes 12 buttons per page, e.g. page 2, button 0 is level 13.
             levelID = (m_LevelPage - 1) * 12 + i + 1;
-            if (gModel.gameDifficulty == PlayerPrefsName.easy_mode)//简单模式 
+            if (gModel.gameDifficulty == DifficultyMode.Easy)//简单模式 
             {
                 // The next unplayed level is playable: with EasyProgress 4, levels 1 to 5 are
                 // open.
@@ -156,7 +156,7 @@ public class UISelectLevel : View
 
         gModel = GetModel<GameModel>();
 
-        if (gModel.gameDifficulty==PlayerPrefsName.easy_mode)
+        if (gModel.gameDifficulty==DifficultyMode.Easy)
         {
             text_Model.text = "普通模式下免疫碰撞同时速度较慢";
         }

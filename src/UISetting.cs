@@ -141,8 +141,8 @@ public class UISetting : View
 	{
 		Sound.Instance.PlayEffect ("sfx_click");
 
-		string versionName = Saver.GetVersionName ();
-		string channelName = Saver.GetChannelName ();
+		Saver.GetVersionName ();
+		Saver.GetChannelName ();
 
 		// The sub-panel is swapped in only after the settings panel has finished shrinking.
 		setting.transform.DOScale (Vector3.zero, closeTime).SetEase (Ease.InQuart).OnComplete(OpenAboutUs);

@@ -23,7 +23,7 @@ public class UITask : View
 
     public override string Name
     {
-        get { return ViewNameDefine.V_UITask; }
+        get { return Consts.V_UITask; }
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ public class UITask : View
         box.localPosition = v1;
         coins.localPosition = v2;
         btnBack.localPosition = v3;
-        SendEvent(EventDefine.E_UIStart);
+        SendEvent(Consts.E_UIStart);
     }
 
     /// <summary>
@@ -183,33 +183,33 @@ public class UITask : View
     public void OnClickShop()
     {
         Singleton<Sound>.Instance.PlayEffect("sfx_click");
-        SendEvent(EventDefine.E_UIShop);
+        SendEvent(Consts.E_UIShop);
     }
 
     public override void UnRegisterEvents()
     {
-        AttentionEvents.Remove(EventDefine.E_UITask);
-        AttentionEvents.Remove(EventDefine.E_GetTaskOK);
-        AttentionEvents.Remove(EventDefine.EV_UpdateCoin);
-        AttentionEvents.Remove(EventDefine.EV_UpdateGem);
+        AttentionEvents.Remove(Consts.E_UITask);
+        AttentionEvents.Remove(Consts.E_GetTaskOK);
+        AttentionEvents.Remove(Consts.EV_UpdateCoin);
+        AttentionEvents.Remove(Consts.EV_UpdateGem);
     }
 
     public override void RegisterEvents()
     {
-        AttentionEvents.Add(EventDefine.E_UITask);
-        AttentionEvents.Add(EventDefine.E_GetTaskOK);
-        AttentionEvents.Add(EventDefine.EV_UpdateCoin);
-        AttentionEvents.Add(EventDefine.EV_UpdateGem);
+        AttentionEvents.Add(Consts.E_UITask);
+        AttentionEvents.Add(Consts.E_GetTaskOK);
+        AttentionEvents.Add(Consts.EV_UpdateCoin);
+        AttentionEvents.Add(Consts.EV_UpdateGem);
     }
 
     public override void HandleEvent(string eventName, object data)
     {
         switch (eventName)
         {
-            case EventDefine.E_UITask:
+            case Consts.E_UITask:
                 Show();
                 break;
-            case EventDefine.E_GetTaskOK:
+            case Consts.E_GetTaskOK:
                 // data is the task ID, cast without a check, so senders must pass an int.
                 int i = (int)data;
                 //宝石
@@ -219,7 +219,7 @@ public class UITask : View
                     tips.tipsInfo = "获得";
                     tips.resCount = Singleton<Game>.Instance.StaticData.TaskInfo[i].awardNum;
                     tips.IsGold = false;
-                    SendEvent(EventDefine.E_TipsEffect,tips);
+                    SendEvent(Consts.E_TipsEffect,tips);
                     // awardNum is parsed here, so for gem tasks it must be a plain integer string.
                     Singleton<Game>.Instance.UptateGems(int.Parse(Singleton<Game>.Instance.StaticData.TaskInfo[i].awardNum));
                 }
@@ -230,7 +230,7 @@ public class UITask : View
                     // Only tasks from the list live in taskMap; the medal branch would throw for
                     // ID 1 if its award type were not 1.
                     fly.startPos = taskMap[i].transform.Find("AwardIcon").transform.position;
-                    SendEvent(EventDefine.E_MedalFly,fly);
+                    SendEvent(Consts.E_MedalFly,fly);
                     Saver.SetHonor(Singleton<Game>.Instance.StaticData.TaskInfo[i].awardHonor);
                 }
                 // Marked as claimed before the list rebuild, so LoadDailyMission or LoadAllTask
@@ -247,13 +247,13 @@ public class UITask : View
                     taskMap[i].transform.DOScale(Vector3.zero, 1.0f).SetEase(Ease.InOutBack).OnComplete(LoadAllTask);
                 }
                 break;
-            case EventDefine.EV_UpdateCoin:
+            case Consts.EV_UpdateCoin:
             // Updates are ignored while hidden; Show reads the saved totals again anyway.
             if (!gameObject.activeSelf) return;
                 CoinsArgs args = data as CoinsArgs;
                 text_coins.text = args.TotalCoins.ToString();
                 break;
-            case EventDefine.EV_UpdateGem:
+            case Consts.EV_UpdateGem:
                 if (!gameObject.activeSelf) return;
                 CoinsArgs args1 = data as CoinsArgs;
                 text_gems.text = args1.TotalGems.ToString();

@@ -22,7 +22,7 @@ public class UIWait : View
 
     public override string Name
     {
-        get { return ViewNameDefine.V_UIWait; }
+        get { return Consts.V_UIWait; }
     }
 
     public void Show()
@@ -55,7 +55,7 @@ public class UIWait : View
         IsCheck = false;
 
 
-        if (gModel.gameDifficulty == GameDifficulty.Normarl)
+        if (gModel.gameDifficulty == DifficultyMode.Easy)
         {
             // Best times are stored apart per difficulty; Normarl uses the Easy record.
             savedTime = Saver.GetLevelCompleteTimeToEasy(gModel.PlayLevelIndex);
@@ -115,21 +115,21 @@ public class UIWait : View
     public void OnClickStartGame()
     {
         Hide();
-        SendEvent(EventDefine.E_UIRun);
+        SendEvent(Consts.E_UIRun);
     }
     public override void UnRegisterEvents()
     {
-        AttentionEvents.Remove(EventDefine.E_StartLevel);
+        AttentionEvents.Remove(Consts.E_StartLevel);
     }
     public override void RegisterEvents()
     {
-        AttentionEvents.Add(EventDefine.E_StartLevel);
+        AttentionEvents.Add(Consts.E_StartLevel);
     }
     public override void HandleEvent(string eventName, object data)
     {
         switch (eventName)
         {
-            case EventDefine.E_StartLevel:
+            case Consts.E_StartLevel:
                 Show();
                 break;
             default:

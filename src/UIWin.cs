@@ -17,7 +17,7 @@ public class UIWin : View
     GameModel gModel;
     public override string Name
     {
-        get { return ViewNameDefine.V_UIWin; }
+        get { return Consts.V_UIWin; }
     }
 
     public void Show()
@@ -37,7 +37,7 @@ public class UIWin : View
     void ShowWinView()
     {
         // The run UI is closed before this view is shown.
-        SendEvent(EventDefine.E_UIRunClose, null);
+        SendEvent(Consts.E_UIRunClose, null);
         gameObject.SetActive(true);
         newRecord.SetActive(false);
         text_coins.text = Saver.GetCoin().ToString();
@@ -55,7 +55,7 @@ public class UIWin : View
         {
             string winInfo = "";
 
-            if (gModel.gameDifficulty == GameDifficulty.Normarl)
+            if (gModel.gameDifficulty == DifficultyMode.Easy)
             {
                 winInfo = "恭喜您已通关普通模式关卡！";
             }
@@ -67,7 +67,7 @@ public class UIWin : View
             //发送通关特效显示
             TipsEffectArgs args = new TipsEffectArgs();
             args.tipsInfo = winInfo;
-            SendEvent(EventDefine.E_TipsEffect, args);
+            SendEvent(Consts.E_TipsEffect, args);
         }
         else
         {
@@ -104,7 +104,7 @@ public class UIWin : View
         gold.num = 10;
         gold.startPos = img_winPage_cup.position;
         gold.target = this.img_gold_total.gameObject;
-        SendEvent(EventDefine.E_GoldFly, gold);
+        SendEvent(Consts.E_GoldFly, gold);
     }
 
     void GetnewRecordGems()
@@ -116,7 +116,7 @@ public class UIWin : View
         gold.num = 2;
         gold.startPos = newRecord.transform.position;
         gold.target = this.img_gem_total.gameObject;
-        SendEvent(EventDefine.E_GoldFly, gold);
+        SendEvent(Consts.E_GoldFly, gold);
     }
 
     public void Hide()
@@ -129,7 +129,7 @@ public class UIWin : View
         Singleton<Game>.Instance.Sound.PlayEffect("sfx_click");
         StartLevelArgs args = new StartLevelArgs();
         args.LevelID = gModel.PlayLevelIndex;
-        SendEvent(EventDefine.E_GameStart, args);
+        SendEvent(Consts.E_GameStart, args);
         Hide();
     }
 
@@ -142,7 +142,7 @@ public class UIWin : View
     public void OnClickGarage()
     {
         Singleton<Game>.Instance.Sound.PlayEffect("sfx_click");
-        SendEvent(EventDefine.E_UISelectCar);
+        SendEvent(Consts.E_UISelectCar);
         Hide();
     }
 
@@ -152,7 +152,7 @@ public class UIWin : View
         StartLevelArgs args = new StartLevelArgs();
         // No range check is made here; the next button is hidden on level 60.
         args.LevelID = gModel.PlayLevelIndex + 1;
-        SendEvent(EventDefine.E_GameStart, args);
+        SendEvent(Consts.E_GameStart, args);
         Hide();
     }
 
@@ -164,16 +164,16 @@ public class UIWin : View
 
     public override void UnRegisterEvents()
     {
-        AttentionEvents.Remove(EventDefine.ES_HasEndVideo);
-        AttentionEvents.Remove(EventDefine.ES_EndVideoBack);
-        AttentionEvents.Remove(EventDefine.EV_UpdateCoin);
+        AttentionEvents.Remove(Consts.ES_HasEndVideo);
+        AttentionEvents.Remove(Consts.ES_EndVideoBack);
+        AttentionEvents.Remove(Consts.EV_UpdateCoin);
     }
 
     public override void RegisterEvents()
     {
-        AttentionEvents.Add(EventDefine.ES_HasEndVideo);
-        AttentionEvents.Add(EventDefine.ES_EndVideoBack);
-        AttentionEvents.Add(EventDefine.EV_UpdateCoin);
+        AttentionEvents.Add(Consts.ES_HasEndVideo);
+        AttentionEvents.Add(Consts.ES_EndVideoBack);
+        AttentionEvents.Add(Consts.EV_UpdateCoin);
     }
 
     public override void HandleEvent(string eventName, object data)
@@ -181,15 +181,15 @@ public class UIWin : View
         CoinsArgs args;
         switch (eventName)
         {
-            case EventDefine.EV_UpdateCoin:
+            case Consts.EV_UpdateCoin:
                 if (!gameObject.activeSelf) return;
                 args = data as CoinsArgs;
                 text_coins.text = args.TotalCoins.ToString();
                 break;
-            case EventDefine.ES_HasEndVideo:
+            case Consts.ES_HasEndVideo:
                 videoPlane.SetActive(true);
                 break;
-            case EventDefine.ES_EndVideoBack:
+            case Consts.ES_EndVideoBack:
                 // The 20-coin video reward is skipped if this view has since closed.
                 if (!gameObject.activeSelf) return;
                 GoldFlyArgs gold = new GoldFlyArgs();
@@ -197,7 +197,7 @@ public class UIWin : View
                 gold.num = 20;
                 gold.startPos = videoPlane.transform.position;
                 gold.target = this.img_gold_total.gameObject;
-                SendEvent(EventDefine.E_GoldFly, gold);
+                SendEvent(Consts.E_GoldFly, gold);
                 videoPlane.SetActive(false);
                 break;
             default:
