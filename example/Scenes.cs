@@ -37,6 +37,9 @@ public static class Scenes
         "UIPause", "UIRun", "UISetting", "UITask", "UISelectCar", "UIShop"
     };
 
+    /// <summary>The object the native layer calls by the name "SDKInteractive".</summary>
+    public static SDKInteractive SDK { get; private set; }
+
     /// <summary>
     /// A fresh start of the player: resets the engine, keeps PlayerPrefs in the given file (or
     /// the default one), registers the scenes and prefabs and loads scene 0.
@@ -81,7 +84,7 @@ public static class Scenes
         game.AddComponent<Timer>();
 
         // The native layer calls this object by name.
-        new GameObject("SDKInteractive").AddComponent<SDKInteractive>();
+        SDK = new GameObject("SDKInteractive").AddComponent<SDKInteractive>();
     }
 
     public static void BuildScene1()

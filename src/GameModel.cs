@@ -131,9 +131,10 @@ public class GameModel : Model {
 
     public void Init()
     {
-        // Going through the Coin setter writes the value back through Saver and sends
-        // EV_UpdateCoin during startup too. Gems are not loaded here.
+        // Going through the Coin and Gem setters writes the values back through Saver and sends
+        // EV_UpdateCoin and EV_UpdateGem during startup too.
         Coin = Saver.GetCoin();
+        Gem = Saver.GetGem();
         //已解锁关卡
         m_GameProgress = Saver.GetProgress();
         //已解锁简单关卡

@@ -130,6 +130,7 @@ public class SDKInteractive : View {
     }
     public void TimeBack(string time)
     { 
+        Game.Instance.Timer.GameTime = long.Parse(time);
     }
 
     public void VersionName(string version)
