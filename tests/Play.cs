@@ -3,6 +3,7 @@
  * drive it as a player does.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -44,5 +45,63 @@ public static class Play
             t = t.Find(name);
         }
         return t;
+    }
+
+    public static GameObject Player
+    {
+        get { return GameObject.FindGameObjectWithTag("Player"); }
+    }
+
+    /// <summary>The objects of the built map with this tag.</summary>
+    public static List<GameObject> Items(string tag)
+    {
+        Map map = GameObject.FindGameObjectWithTag("Spawner").GetComponent<Spawner>().map;
+        List<GameObject> list = new List<GameObject>();
+        Transform root = map.transform.Find("MapModel");
+        for (int i = 0; i < root.childCount; i++)
+        {
+            if (root.GetChild(i).gameObject.tag == tag)
+            {
+                list.Add(root.GetChild(i).gameObject);
+            }
+        }
+        return list;
+    }
+
+    /// <summary>Opens the level select in a mode and clicks the level's button on its page.</summary>
+    public static void SelectLevel(int level, bool advanced = false)
+    {
+        UIStart start = View<UIStart>();
+        if (advanced)
+        {
+            start.OnClickDifficulty();
+        }
+        else
+        {
+            start.OnClickEasy();
+        }
+        Engine.Step(0.5f);
+        UISelectLevel select = View<UISelectLevel>();
+        while (select.LevelPage != (level - 1) / 12 + 1)
+        {
+            select.ChangeLevelPage(select.LevelPage < (level - 1) / 12 + 1);
+        }
+        select.levelBtns[(level - 1) % 12].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    }
+
+    /// <summary>Start on the wait screen, then the 1.2 s countdown.</summary>
+    public static void Go()
+    {
+        View<UIWait>().OnClickStartGame();
+        Engine.Step(1.3f);
+    }
+
+    /// <summary>Every star of the level touched, which wins a Collect level.</summary>
+    public static void CollectAll()
+    {
+        foreach (GameObject star in Items("Coin"))
+        {
+            Engine.Trigger(Player, star);
+        }
     }
 }
