@@ -5,12 +5,6 @@ using Xunit;
 
 public class DailyTests
 {
-    private static string TipText()
-    {
-        Transform effects = Play.View<UICanvas>().gird_Effect;
-        return Play.Find(effects.GetChild(effects.childCount - 1), "txt_tipsInfo").GetComponent<Text>().text;
-    }
-
     [Fact]
     public void SignInClaimsTheDaysRewardThenCountsDownToTheNextReset()
     {
@@ -93,7 +87,7 @@ public class DailyTests
         Assert.Equal("12/60", rows.Single(r => r.taskInfo.text == "通关普通模式第60关").txt_progress.text);
 
         rows.Single(r => r.taskInfo.text == "通关普通模式第12关").OnClickGet();
-        Assert.Equal("获得20", TipText());
+        Assert.Equal("获得20", Play.TipText());
         Assert.Equal(20, Saver.GetGem());
         rows.Single(r => r.taskInfo.text == "购买1辆新车").OnClickGet();
         Assert.True(Saver.GetHonor(5));

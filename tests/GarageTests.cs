@@ -4,12 +4,6 @@ using Xunit;
 
 public class GarageTests
 {
-    private static Transform Tip()
-    {
-        Transform effects = Play.View<UICanvas>().gird_Effect;
-        return effects.GetChild(effects.childCount - 1);
-    }
-
     [Fact]
     public void TheGarageShowsBuysAndChangesCars()
     {
@@ -43,15 +37,15 @@ public class GarageTests
 
         garage.OnClickBuyCar();
         Engine.Step(0.1f);
-        Play.Find(Tip(), "Btn_Sure").GetComponent<Button>().onClick.Invoke();
-        Assert.StartsWith("钻石不足", Play.Find(Tip(), "txt_tipsInfo").GetComponent<Text>().text);
+        Play.Sure();
+        Assert.StartsWith("钻石不足", Play.TipText());
         Assert.False(Saver.GetCarOwn(2));
 
         garage.OnClickChangeCar(true);
         Engine.Step(0.4f);
         garage.OnClickBuyCar();
         Engine.Step(0.1f);
-        Play.Find(Tip(), "Btn_Sure").GetComponent<Button>().onClick.Invoke();
+        Play.Sure();
         Engine.Step(0.1f);
         Assert.Equal(400, Saver.GetCoin());
         Assert.True(Saver.GetCarOwn(1));

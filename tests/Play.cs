@@ -104,4 +104,22 @@ public static class Play
             Engine.Trigger(Player, star);
         }
     }
+
+    /// <summary>The newest effect on the canvas: a tip or a confirm window.</summary>
+    public static Transform LastEffect()
+    {
+        Transform effects = View<UICanvas>().gird_Effect;
+        return effects.GetChild(effects.childCount - 1);
+    }
+
+    public static string TipText()
+    {
+        return Find(LastEffect(), "txt_tipsInfo").GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    /// <summary>Clicks the sure button of the newest confirm window.</summary>
+    public static void Sure()
+    {
+        Find(LastEffect(), "Btn_Sure").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    }
 }

@@ -59,12 +59,10 @@ public class SelectTests
     public void AdvancedModeStaysLockedBeforeTwelveEasyLevels()
     {
         Play.Start();
-        UICanvas canvas = Play.View<UICanvas>();
         Play.View<UIStart>().OnClickDifficulty();
         Engine.Step(0.1f);
         Assert.False(Play.View<UISelectLevel>().gameObject.activeSelf);
         Assert.Equal(DifficultyMode.Easy, Play.Model.gameDifficulty);
-        Transform tip = canvas.gird_Effect.GetChild(canvas.gird_Effect.childCount - 1);
-        Assert.Equal("通关普通模式12关后解锁", Play.Find(tip, "txt_tipsInfo").GetComponent<Text>().text);
+        Assert.Equal("通关普通模式12关后解锁", Play.TipText());
     }
 }

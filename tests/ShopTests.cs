@@ -5,16 +5,6 @@ using Xunit;
 
 public class ShopTests
 {
-    private static Transform Last(Transform parent)
-    {
-        return parent.GetChild(parent.childCount - 1);
-    }
-
-    private static string TipText()
-    {
-        return Play.Find(Last(Play.View<UICanvas>().gird_Effect), "txt_tipsInfo").GetComponent<Text>().text;
-    }
-
     [Fact]
     public void TheShopSellsGemsOnlyThroughBillingAndCoinsForGems()
     {
@@ -32,8 +22,8 @@ public class ShopTests
 
         shop.buyItems[4].onClick.Invoke();
         Engine.Step(0.1f);
-        Play.Find(Last(Play.View<UICanvas>().gird_Effect), "Btn_Sure").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("钻石不足", TipText());
+        Play.Sure();
+        Assert.Equal("钻石不足", Play.TipText());
 
         Scenes.SDK.BuyDiams("2");
         Engine.Step(3f);
@@ -44,7 +34,7 @@ public class ShopTests
 
         shop.buyItems[4].onClick.Invoke();
         Engine.Step(0.1f);
-        Play.Find(Last(Play.View<UICanvas>().gird_Effect), "Btn_Sure").GetComponent<Button>().onClick.Invoke();
+        Play.Sure();
         Engine.Step(3f);
         Assert.Equal(386, Saver.GetGem());
         Assert.Equal(100, Saver.GetCoin());
@@ -140,7 +130,7 @@ public class ShopTests
         Engine.PauseApp(true);
         Thread.Sleep(3100);
         Engine.PauseApp(false);
-        Assert.Equal("感谢您的分享", TipText());
+        Assert.Equal("感谢您的分享", Play.TipText());
         Assert.Equal(50, Saver.GetCoin());
     }
 
@@ -161,7 +151,7 @@ public class ShopTests
         comment.OnClickOk();
         Assert.False(start.comment.activeSelf);
         Assert.True(Saver.GetIsComment());
-        Assert.Equal("感谢您的反馈，我们会更加努力做得更好", TipText());
+        Assert.Equal("感谢您的反馈，我们会更加努力做得更好", Play.TipText());
 
         Scenes.SDK.ShowComment();
         Assert.True(start.btn_GoodComment.activeSelf);
@@ -176,8 +166,8 @@ public class ShopTests
         Play.Start();
         Transform effects = Play.View<UICanvas>().gird_Effect;
         MVC.SendEvent("E_TipsEffect", new TipsEffectArgs { tipsInfo = "获得", resCount = "20" });
-        Assert.Equal("获得20", TipText());
-        Assert.True(Play.Find(Last(effects), "resItem").gameObject.activeSelf);
+        Assert.Equal("获得20", Play.TipText());
+        Assert.True(Play.Find(Play.LastEffect(), "resItem").gameObject.activeSelf);
 
         MVC.CommandMap["E_Probe"] = typeof(ProbeCommand);
         MVC.SendEvent("E_WindowTips", new WindowTipsArgs { eventName = "E_Probe", BuyId = 4, tipsInfo = "?" });

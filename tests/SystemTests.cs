@@ -7,12 +7,6 @@ using Xunit;
 
 public class SystemTests
 {
-    private static string TipText()
-    {
-        Transform effects = Play.View<UICanvas>().gird_Effect;
-        return Play.Find(effects.GetChild(effects.childCount - 1), "txt_tipsInfo").GetComponent<Text>().text;
-    }
-
     [Fact]
     public void SettingsSwitchSoundsShowAboutAndRedeemCodes()
     {
@@ -46,7 +40,7 @@ public class SystemTests
         Engine.Step(0.5f);
         UIRedeemCode redeem = setting.RedeemCode.GetComponent<UIRedeemCode>();
         redeem.OnClickOk();
-        Assert.Equal("输入不能为空", TipText());
+        Assert.Equal("输入不能为空", Play.TipText());
         redeem.input.text = "GIFT2026";
         Engine.SetFocus(redeem.input, true);
         Engine.Step(0.1f);
@@ -55,13 +49,13 @@ public class SystemTests
         redeem.OnClickOk();
         Assert.Equal("GIFT2026", PlayerPrefs.GetString("TempRedeemCode"));
         redeem.OnClickOk();
-        Assert.Equal("请不要重复输入", TipText());
+        Assert.Equal("请不要重复输入", Play.TipText());
 
         Scenes.SDK.GetRedeemCode("2");
-        Assert.Equal("兑换成功，获得198", TipText());
+        Assert.Equal("兑换成功，获得198", Play.TipText());
         Assert.Equal(198, Saver.GetGem());
         Scenes.SDK.GetRedeemCodeErr("兑换码已过期");
-        Assert.Equal("兑换码已过期", TipText());
+        Assert.Equal("兑换码已过期", Play.TipText());
 
         setting.OnClickBack();
         Engine.Step(0.5f);
