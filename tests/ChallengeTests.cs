@@ -54,5 +54,11 @@ public class ChallengeTests
         Assert.Equal("本次挑战没有收集到星星，下次加油哦！", end.awardInfo.GetComponent<Text>().text);
         Assert.Equal(Color.gray, end.img_winPage_cup.GetComponent<Image>().color);
         Assert.Equal(20, Saver.GetCoin());
+
+        end.OnClickGarage();
+        Engine.Step(0.5f);
+        Assert.False(end.gameObject.activeSelf);
+        Assert.True(Play.View<UISelectCar>().gameObject.activeSelf);
+        Assert.True(GameObject.FindGameObjectWithTag("Spawner").GetComponent<Spawner>().Garage.gameObject.activeSelf);
     }
 }
