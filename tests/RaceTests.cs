@@ -41,6 +41,8 @@ public class RaceTests
         Assert.InRange(camera.orthographicSize, 13f, 16f);
 
         Engine.Trigger(Play.Player, Play.Items("Cup")[0]);
+        Engine.Step(1.4f);
+        Assert.Equal("img_cup_small", run.img_cup.GetComponent<Image>().overrideSprite.name);
         Engine.Trigger(Play.Player, Play.Items("Coin")[0]);
         Assert.Equal("1/3", run.txt_targetNum.text);
         Play.CollectAll();
