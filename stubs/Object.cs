@@ -122,7 +122,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool m_awoken;
-        internal bool m_paused;
         internal bool m_started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -280,9 +279,9 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
-            if (c is MonoBehaviour mb)
+            if (c is MonoBehaviour)
             {
-                Engine.Wake(mb);
+                Engine.Wake(this);
             }
             return c;
         }
