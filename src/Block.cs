@@ -42,6 +42,8 @@ class Block : Item
 
     public override void OnUnspawn()
     {
+        // Init attaches ListenDead again on each reuse, so unspawning drops the old one.
+        GoDead = null;
         base.OnUnspawn();
     }
 }

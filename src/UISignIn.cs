@@ -252,7 +252,8 @@ public class UISignIn : View {
                 txtGem.text = cgArgs.TotalGems.ToString();
                 break;
             case "ES_HasSignVideo":
-                btn_Free.gameObject.SetActive(true);
+                // A reply that comes after the day was claimed shows no video button.
+                btn_Free.gameObject.SetActive(IsCanGetSign);
                 break;
             case "ES_SignVideoBack":
                 // This is the ad reward callback, so the claim is paid at double the amount.

@@ -23,6 +23,8 @@ public class DailyTests
         Assert.False(signIn.btn_get.gameObject.activeSelf);
         Assert.StartsWith("下次领取剩余时间：", signIn.nextTime.text);
         Assert.False(start.signTips.activeSelf);
+        Scenes.SDK.HasVideo("signin");
+        Assert.False(signIn.btn_Free.gameObject.activeSelf);
 
         signIn.Hide();
         Engine.Step(0.5f);

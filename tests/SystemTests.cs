@@ -138,6 +138,7 @@ public class SystemTests
         UILost lost = Play.View<UILost>();
         UISelectCar garage = Play.View<UISelectCar>();
         UISignIn signIn = Play.View<UISignIn>();
+        signIn.Show();
         UIStart start = Play.View<UIStart>();
         UISetting setting = Play.View<UISetting>();
         foreach (GameObject go in new[] { win.videoPlane, lost.slowPlane, lost.videoPlane, garage.btn_video, signIn.btn_Free.gameObject, start.btn_Share, setting.btn_aboutUs })
@@ -196,13 +197,17 @@ public class SystemTests
         Engine.Step(0.2f);
         Assert.False(go.activeSelf);
         Assert.Equal(1, probe.Unspawned);
+        go.SetActive(true);
+        block.Init();
+        Engine.Step(1.1f);
+        Assert.Equal(2, probe.Unspawned);
 
         go.SetActive(true);
         UIStart before = Play.View<UIStart>();
         before.OnClickGarage();
         MVC.SendEvent("E_Restart");
         Assert.False(go.activeSelf);
-        Assert.Equal(2, probe.Unspawned);
+        Assert.Equal(3, probe.Unspawned);
         Engine.Step(0.5f);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.True(before == null);
