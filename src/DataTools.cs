@@ -56,7 +56,7 @@ public class DataTools
         Dictionary<string,Dictionary<string,string>> dataInfo = new  Dictionary<string,Dictionary<string,string>>();
 
         // 读取文件 
-        string[] strBlock = ( Resources.Load( "Data/" + sName ,typeof(TextAsset))).ToString().Split(new char[] {'\n'});
+        string[] strBlock = ( Resources.Load( "Data/" + sName ,typeof(TextAsset))).ToString().Split(new char[] {'\r', '\n'});
 
         // 文件各行内容存放数组
         string[] strLists = null;
@@ -64,8 +64,8 @@ public class DataTools
         // 单行内容存放字典
         Dictionary<string,string> dataTemp = null;
 
-        // Lines are split on '\n' only and cells on every ',', so a cell cannot hold a comma or a
-        // line break.
+        // Lines are split on '\r' and '\n', so Windows line ends leave no '\r' in a cell, and cells
+        // on every ','; a cell cannot hold a comma or a line break.
         for (int index = 0; index < strBlock.Length; index++)
         {
             string strLine=strBlock[index];

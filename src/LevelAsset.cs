@@ -49,7 +49,7 @@ public class LevelAsset
                 //文件的行和i行要 +1
 
                 // 如果没有这行数据则跳出循环
-                if (blocks.Length <= i + 1)
+                if (blocks.Length <= level.length - i)
                 {
                     break;
                 }

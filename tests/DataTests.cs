@@ -13,6 +13,8 @@ public class DataTests
         var table = DataTools.LoadData("", "Probe");
         Assert.Equal(new[] { "1", "2" }, table.Keys);
         Assert.Equal("-5", table["2"]["Price"]);
+        Engine.RegisterPrefab("Data/ProbeCrlf", new TextAsset("ID,Name\r\n1,A\r\n"));
+        Assert.Equal("A", DataTools.LoadData("", "ProbeCrlf")["1"]["Name"]);
 
         Play.Start();
         CarInfo car = Game.Instance.StaticData.CarInfo[2];
