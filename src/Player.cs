@@ -91,9 +91,10 @@ public class Player : MonoBehaviour
         isGotCup = false;
 
 
-        // Resets the drift turn rate so a new level does not inherit the ramp built up during the
-        // previous drift.
+        // Resets the drift turn rate and the speed so a new level does not inherit the ramp built
+        // up during the previous one.
         tempTurnSpeed_02 = turnSpeed_02;
+        speed_02 = minSpeed_02;
         Init(level);
         SetCarLight(rmd);
 
@@ -252,9 +253,9 @@ public class Player : MonoBehaviour
             }
         }
 
-        // Releasing resets the sound counter and turn rate so the next drift ramps from the base
-        // speed again.
-        if (Input.GetMouseButtonUp(0))
+        // Any step without the button held resets the sound counter and turn rate, so a release
+        // between physics steps is not missed and the next drift ramps from the base speed again.
+        if (!Input.GetMouseButton(0))
         {
             onDriftCount = 0;
             onSoundDrift = false;

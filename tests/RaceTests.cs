@@ -34,6 +34,7 @@ public class RaceTests
         Assert.Equal("2", run.text_countDown.text);
         Engine.Step(0.8f);
         Assert.Equal(GameState.Run, Game.Instance.gState);
+        float startSpeed = Play.Player.GetComponent<Rigidbody>().velocity.magnitude;
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("bg_music", Game.Instance.gameObject.GetComponents<AudioSource>()[0].clip.name);
         Engine.Step(1f);
@@ -71,6 +72,7 @@ public class RaceTests
         Assert.Equal(2, model.PlayLevelIndex);
         Assert.Equal(LevelMode.Rush, model.levelMode);
         Play.Go();
+        Assert.Equal(startSpeed, Play.Player.GetComponent<Rigidbody>().velocity.magnitude, 3);
         Engine.CollisionEnter(Play.Player, Play.Items("EndPoint")[0]);
         Engine.Step(2f);
         Assert.True(win.gameObject.activeSelf);
