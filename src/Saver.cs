@@ -248,7 +248,7 @@ public static class Saver
     {
         string result = "";
         int min = (int)Mathf.Floor(timer / 60);
-        int sec = Mathf.RoundToInt(timer % 60);
+        int sec = (int)Mathf.Floor(timer % 60);
         int mil = (int)((timer - (int)timer) * 100);
         if (min <= 0)
         {

@@ -64,6 +64,7 @@ public class RaceRuleTests
     {
         Assert.Equal(" -- : -- : -- ", Saver.ConvertTimerFromIntToString(0));
         Assert.Equal("12:50", Saver.ConvertTimerFromIntToString(12.5f));
+        Assert.Equal("59:75", Saver.ConvertTimerFromIntToString(59.75f));
         Assert.Equal("1:15:25", Saver.ConvertTimerFromIntToString(75.25f));
         Assert.Equal("00:00:45", Saver.TimeCycle(45));
         Assert.Equal("01:02:05", Saver.TimeCycle(3725));
