@@ -17,7 +17,7 @@ public class UIGift : MonoBehaviour
 
 
     /// <summary>
-    /// False until Start runs the setters.
+    /// False until Start runs the setters, and from a claim until the countdown ends.
     /// </summary>
     private bool m_isGiftAvailable=false;
     public long RemainSec
@@ -96,6 +96,12 @@ public class UIGift : MonoBehaviour
     int addAmount;
     public void GetGfit()
     {
+        // A tap during the claim animation, while the button is still shown, claims nothing.
+        if (!m_isGiftAvailable)
+        {
+            return;
+        }
+        m_isGiftAvailable = false;
         Game.Instance.Sound.PlayEffect("sfx_click");
         // The new deadline is saved before the reward shows, so reopening cannot claim again
         // early.

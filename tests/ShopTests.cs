@@ -92,8 +92,12 @@ public class ShopTests
         Assert.Equal("获得免费礼品", gift.texGift.text);
 
         gift.GetGfit();
+        Engine.Step(0.5f);
+        int shown = int.Parse(gift.texGift.text.Substring(1));
+        gift.GetGfit();
         Engine.Step(3.5f);
         Assert.InRange(Saver.GetCoin(), 20, 49);
+        Assert.Equal(shown, Saver.GetCoin());
         Assert.False(gift.imgBtnGift.gameObject.activeSelf);
         Assert.Matches("^00:(10:00|09:5\\d)$", gift.texGift.text);
         Assert.InRange(long.Parse(Saver.GetGiftCountDown()) - Game.Instance.Timer.GameTime, 595, 600);
