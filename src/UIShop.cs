@@ -145,8 +145,11 @@ public class UIShop : View
 
     public void Show()
     {
+        // A reopen within Hide's 0.6 s stops its pending close and its shrink tweens.
+        StopAllCoroutines();
         for (int i = 0; i< grid.transform.childCount; i++)
         {
+            grid.transform.GetChild(i).DOKill();
             grid.transform.GetChild(i).localScale = Vector2.one;
         }
 

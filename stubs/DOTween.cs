@@ -88,6 +88,11 @@ namespace DG.Tweening
             return t;
         }
 
+        internal static int Kill(Component target)
+        {
+            return s_tweens.RemoveAll(t => t.m_target == target);
+        }
+
         // A tween whose target is destroyed or inactive is killed.
         internal static void Update(float dt)
         {
@@ -140,6 +145,11 @@ namespace DG.Tweening
         private static Vector3 V(Quaternion q)
         {
             return new Vector3(q.x, q.y, q.z);
+        }
+
+        public static int DOKill(this Component target)
+        {
+            return TweenManager.Kill(target);
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
