@@ -294,12 +294,12 @@ public class GameModel : Model {
 
 
     /// <summary>
-    /// Resets only the stored normal progress; m_GameProgress and the easy progress are left
-    /// untouched until the next Init.
+    /// Resets only the normal progress, stored and in memory; the easy progress is left untouched.
     /// </summary>
     public void ClearProgress()
     {
         m_IsPlaying = false;
+        m_GameProgress = 0;
         Saver.SetProgress(0); 
     }
     #endregion
