@@ -46,7 +46,7 @@ public class LevelAsset
             // 一行一行开始分析
             for (int i = 0; i < level.length; i++)
             {
-                //文件的行和i行要 +1
+                // Row i is read from line length - i of the file, whose line 0 is the header.
 
                 // 如果没有这行数据则跳出循环
                 if (blocks.Length <= level.length - i)
