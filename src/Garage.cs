@@ -9,7 +9,7 @@ using DG.Tweening;
 using UnityEngine;
 
 public class Garage : MonoBehaviour {
-	public const float changTime = 0.3f;
+	public const float changTime = Consts.ChangTime;
 	public const float scaleSize = 2.1f;
 	public Vector3 centerPos = new Vector3(0f,0f,0f);
 	public Material mat_plarform_lock;

@@ -222,7 +222,7 @@ public static class Saver
 
     public static string GetGiftCountDown()
     {
-        return PlayerPrefs.GetString("GiftCountDown",1514736000.ToString());
+        return PlayerPrefs.GetString("GiftCountDown",Consts.initialTime.ToString());
     }
     public static void SetGiftCountDown(string str)
     {
@@ -268,7 +268,7 @@ public static class Saver
     //获得时间戳
     public static string GetUpdateTime()
     {
-        return PlayerPrefs.GetString("FixedUndateTime", 1514736000.ToString());
+        return PlayerPrefs.GetString("FixedUndateTime", Consts.initialTime.ToString());
     }
 
     public static void SetUpdateTime(string time)

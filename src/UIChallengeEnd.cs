@@ -64,15 +64,15 @@ public class UIChallengeEnd : View
 
         // Init runs when the score panel finishes sliding in, so the coin flight starts after the
         // panel is in place.
-        scoreInfo.DOLocalMoveX(-1000, 0.36f).From().OnComplete(Init);
-        awardInfo.DOLocalMoveX(-1000, 0.36f).From().SetDelay(0.1f);
-        tipsInfo.DOLocalMoveX(-1000, 0.36f).From().SetDelay(0.2f);
+        scoreInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().OnComplete(Init);
+        awardInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().SetDelay(0.1f);
+        tipsInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().SetDelay(0.2f);
 
         for (int i = 0; i < btnItems.transform.childCount; i++)
         {
             // Buttons pop in one by one, 0.1s apart, after the 0.36s panel slide; the third starts
             // at 0.56s.
-            btnItems.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.36f).From().SetEase(Ease.OutBack).SetDelay(0.1f * i + 0.36f);
+            btnItems.transform.GetChild(i).DOScale(new Vector2(0, 0), Consts.DOTweenTime).From().SetEase(Ease.OutBack).SetDelay(0.1f * i + Consts.DOTweenTime);
         }
         
     }

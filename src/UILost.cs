@@ -52,14 +52,14 @@ public class UILost : View
         this.gameObject.SetActive(true);
         text_coins.text = Saver.GetCoin().ToString(); 
 
-        slowInfo.DOLocalMoveX(-1000, 0.36f).From();
-        giftInfo.DOLocalMoveX(-1000, 0.36f).From().SetDelay(0.1f);
-        videoInfo.DOLocalMoveX(-1000, 0.36f).From().SetDelay(0.2f);
+        slowInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From();
+        giftInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().SetDelay(0.1f);
+        videoInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().SetDelay(0.2f);
  
         for(int i=0;i<btnItems.transform.childCount;i++)
         {
             // Buttons scale in 0.1s apart with no initial delay, unlike the challenge end screen.
-            btnItems.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.36f).From().SetEase(Ease.OutBack).SetDelay(0.1f * i);
+            btnItems.transform.GetChild(i).DOScale(new Vector2(0, 0), Consts.DOTweenTime).From().SetEase(Ease.OutBack).SetDelay(0.1f * i);
         }
     }
 
@@ -152,7 +152,7 @@ public class UILost : View
             GoldFlyArgs goldFlyArgs = new GoldFlyArgs();
             goldFlyArgs.IsGold = true;
             // The reward video pays a flat 20 coins.
-            goldFlyArgs.num = 20;
+            goldFlyArgs.num = Consts.EndVideoAdardCoins;
             goldFlyArgs.startPos = videoPlane.transform.position;
             goldFlyArgs.target = img_gem_total.gameObject;
             SendEvent("E_GoldFly", goldFlyArgs);

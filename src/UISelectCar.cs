@@ -37,7 +37,7 @@ public class UISelectCar : View
     {
         get { return "V_UISelectCar"; }
     }
-    private float changeTime = 0.36f;
+    private float changeTime = Consts.DOTweenTime;
 
     public int CurShowCarID
     {
@@ -178,7 +178,7 @@ public class UISelectCar : View
     /// </summary>
     IEnumerator WaitForChange()
     {
-        yield return new WaitForSeconds(0.3f);
+        yield return new WaitForSeconds(Consts.ChangTime);
         onChange = true;
     }
     private void ShowVideo()

@@ -20,7 +20,7 @@ public class UISelectLevel : View
     public GameObject btn_nextPage;
     public GameObject btn_prePage;
     public GameObject btn_back;
-    private float changeTime = 0.3f;
+    private float changeTime = Consts.ChangTime;
     public Text text_levelPage_world;
     public Text text_Model;
 

@@ -18,7 +18,7 @@ public class UISetting : View
 
 	public UnityEngine.UI.Text txt_versionName;
 
-	private float openTime = 0.36f;
+	private float openTime = Consts.DOTweenTime;
 	private float closeTime = 0.28f;
 	private string version = "";
 	/// <summary>

@@ -21,7 +21,7 @@ public class UISignIn : View {
     public Text txtGem;
     public Text nextTime;
     public Transform coinsPlane;
-    private float changeTime = 0.36f;
+    private float changeTime = Consts.DOTweenTime;
     Vector3 v1;
     Vector3 v2;
     private int m_day;//第几天了

@@ -24,7 +24,7 @@ public class UIStart : View
     public Transform startBtnItems;
     public GameObject btn_simply;
     public GameObject btn_suffering;
-    private float changeTime = 0.36f;
+    private float changeTime = Consts.DOTweenTime;
     Vector3 v1;
     Vector3 v2;
     Vector3 v3;
@@ -203,12 +203,12 @@ public class UIStart : View
         // The scale is reset to one first so the From tween ends at full size even after a
         // previous close left it at zero.
         challengePlane.transform.localScale = Vector3.one;
-        challengePlane.transform.DOScale(Vector3.zero, 0.36f).From().SetEase(Ease.OutBack);
+        challengePlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).From().SetEase(Ease.OutBack);
     }
     public void OnClickChallengeBack()
     {
         Game.Instance.Sound.PlayEffect("sfx_click");
-        challengePlane.transform.DOScale(Vector3.zero, 0.36f).SetEase(Ease.InQuart).OnComplete(CloseChallgePlane);
+        challengePlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).SetEase(Ease.InQuart).OnComplete(CloseChallgePlane);
     }
     private void CloseChallgePlane()
     {
@@ -239,12 +239,12 @@ public class UIStart : View
         comment.SetActive(true);
         comment.GetComponent<UIGoodComment>().Init(); //重新调用界面操作
         commentPlane.transform.localScale = Vector3.one;
-        commentPlane.transform.DOScale(Vector3.zero, 0.36f).From().SetEase(Ease.OutBack);
+        commentPlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).From().SetEase(Ease.OutBack);
     }
     public void OnClickCommentBack()
     {
         Game.Instance.Sound.PlayEffect("sfx_click");
-        commentPlane.transform.DOScale(Vector3.zero, 0.36f).SetEase(Ease.InQuart).OnComplete(CloseCommentPlane);
+        commentPlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).SetEase(Ease.InQuart).OnComplete(CloseCommentPlane);
     }
     private void CloseCommentPlane()
     {
@@ -256,12 +256,12 @@ public class UIStart : View
         UIMedal.SetActive(true);
         UIMedal.GetComponent<UIMedal>().Loading();
         MedalPlane.transform.localScale = Vector3.one;
-        MedalPlane.transform.DOScale(Vector3.zero, 0.36f).From().SetEase(Ease.OutBack);
+        MedalPlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).From().SetEase(Ease.OutBack);
     }
     public void OnClickShareBack()
     {
         Game.Instance.Sound.PlayEffect("sfx_click");
-        MedalPlane.transform.DOScale(Vector3.zero, 0.36f).SetEase(Ease.InQuart).OnComplete(CloseSharePlane);
+        MedalPlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).SetEase(Ease.InQuart).OnComplete(CloseSharePlane);
     }
     private void CloseSharePlane()
     {
@@ -326,11 +326,11 @@ public class UIStart : View
             case "ES_CommentBack":
                 TipsEffectArgs tipsargs = new TipsEffectArgs();
                 tipsargs.tipsInfo = "好评成功获得奖励";
-                tipsargs.resCount = 100.ToString();
+                tipsargs.resCount = Consts.CommentAward.ToString();
                 SendEvent("E_TipsEffect", tipsargs);
                 // Pays 100 coins and saves comment state 3. Loading checks GetIsComment to stop
                 // asking again.
-                Game.Instance.UptateCoins(100);
+                Game.Instance.UptateCoins(Consts.CommentAward);
                 btn_GoodComment.gameObject.SetActive(false);
                 Saver.SetIsComment(3);
                 break;
@@ -369,9 +369,9 @@ public class UIStart : View
                     Saver.SetFirstShare(1);
                     TipsEffectArgs tipsargs = new TipsEffectArgs();
                     tipsargs.tipsInfo = "每日首次分享获得奖励";
-                    tipsargs.resCount = 50.ToString();
+                    tipsargs.resCount = Consts.ShareAward.ToString();
                     SendEvent("E_TipsEffect", tipsargs);
-                    Game.Instance.UptateCoins(50);
+                    Game.Instance.UptateCoins(Consts.ShareAward);
                     shareTips.SetActive(false);
                 }
                 else

@@ -46,8 +46,8 @@ public class UIWin : View
         img_winPage_cup.GetComponent<Image>().color = Color.gray;
 
         // The coin reward starts only after the score panel has slid in.
-        scoreInfo.DOLocalMoveX(-1000, 0.36f).From().OnComplete(GetCupAdardCoins);
-        videoInfo.DOLocalMoveX(-1000, 0.36f).From().SetDelay(0.1f);
+        scoreInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().OnComplete(GetCupAdardCoins);
+        videoInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().SetDelay(0.1f);
 
         // Level 60 is treated as the last level, so there is no next-level button and a clear
         // message is shown instead.
@@ -78,7 +78,7 @@ public class UIWin : View
         {
             // Buttons pop in one after another, 0.1 s apart, starting after the 0.36 s slide. For
             // example, button 2 starts at 0.56 s.
-            btnItems.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.36f).SetEase(Ease.OutBack).SetDelay(0.1f * i + 0.36f).From();
+            btnItems.transform.GetChild(i).DOScale(new Vector2(0, 0), Consts.DOTweenTime).SetEase(Ease.OutBack).SetDelay(0.1f * i + Consts.DOTweenTime).From();
         }
 
         //新纪录
@@ -101,7 +101,7 @@ public class UIWin : View
         GoldFlyArgs gold = new GoldFlyArgs();
         gold.IsGold = true;
         // 10 coins fly from the cup to the coin total.
-        gold.num = 10;
+        gold.num = Consts.CupAdardCoins;
         gold.startPos = img_winPage_cup.position;
         gold.target = this.img_gold_total.gameObject;
         SendEvent(Consts.E_GoldFly, gold);
@@ -113,7 +113,7 @@ public class UIWin : View
         GoldFlyArgs gold = new GoldFlyArgs();
         gold.IsGold = false;
         // A new record gives 2 gems.
-        gold.num = 2;
+        gold.num = Consts.newRecordAdardGems;
         gold.startPos = newRecord.transform.position;
         gold.target = this.img_gem_total.gameObject;
         SendEvent(Consts.E_GoldFly, gold);
@@ -194,7 +194,7 @@ public class UIWin : View
                 if (!gameObject.activeSelf) return;
                 GoldFlyArgs gold = new GoldFlyArgs();
                 gold.IsGold = true;
-                gold.num = 20;
+                gold.num = Consts.EndVideoAdardCoins;
                 gold.startPos = videoPlane.transform.position;
                 gold.target = this.img_gold_total.gameObject;
                 SendEvent(Consts.E_GoldFly, gold);

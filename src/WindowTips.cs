@@ -23,7 +23,7 @@ public class WindowTips : MonoBehaviour
         plane.transform.localScale = Vector3.one;
         // From() makes the tween run from zero up to the scale just set, so the panel pops to full
         // size over 0.36 seconds.
-        plane.transform.DOScale(Vector3.zero, .36f).From().SetEase(Ease.OutBack);
+        plane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).From().SetEase(Ease.OutBack);
         txt_tipsInfo.text = e.tipsInfo;
         // Clearing old listeners first keeps a reused window from also sending the events of
         // earlier Init calls.
@@ -41,7 +41,7 @@ public class WindowTips : MonoBehaviour
     public void Hide()
     {
         Singleton<Sound>.Instance.PlayEffect("sfx_click");
-        plane.transform.DOScale(Vector3.zero, .36f).SetEase(Ease.InQuart).OnComplete(CloseWindowTipsPlane);
+        plane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).SetEase(Ease.InQuart).OnComplete(CloseWindowTipsPlane);
     }
 
     private void CloseWindowTipsPlane()
