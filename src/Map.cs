@@ -206,20 +206,20 @@ public class Map : MonoBehaviour
     {
         // Unlike CreateBlock and CreateFloor, this always parents to the root, so nothing placed
         // here is merged.
-        var go = Instantiate(obj, new Vector3((float)x * TILE_SCALE + m_level.offset_x, y, (float)z * TILE_SCALE + m_level.offset_z), Quaternion.Euler(0, rotationY, 0));
+        var go = Instantiate(obj, new Vector3(x * TILE_SCALE + m_level.offset_x, y, z * TILE_SCALE + m_level.offset_z), Quaternion.Euler(0, rotationY, 0));
         go.transform.parent = m_mapObjects.transform;
     }
 
     private void CreateBlock(GameObject obj, float x, float z, bool isCombine = true, float y = 0)
     {
-        var go = Instantiate(obj, new Vector3((float)x * TILE_SCALE + m_level.offset_x, y, (float)z * TILE_SCALE + m_level.offset_z), Quaternion.identity);
+        var go = Instantiate(obj, new Vector3(x * TILE_SCALE + m_level.offset_x, y, z * TILE_SCALE + m_level.offset_z), Quaternion.identity);
         if (isCombine) { go.transform.parent = m_mapBlocks.transform; }
         else { go.transform.parent = m_mapObjects.transform; }
     }
 
     private void CreateFloor(GameObject tile, float x, float z, bool isCombine = true, float y = 0, int rotationY = 0)
     {
-        var go = Instantiate(tile, new Vector3((float)x * TILE_SCALE + m_level.offset_x, y, (float)z * TILE_SCALE + m_level.offset_z), Quaternion.Euler(0, rotationY, 0));
+        var go = Instantiate(tile, new Vector3(x * TILE_SCALE + m_level.offset_x, y, z * TILE_SCALE + m_level.offset_z), Quaternion.Euler(0, rotationY, 0));
         if (isCombine) { go.transform.parent = m_mapFloor.transform; }
         else { go.transform.parent = m_mapObjects.transform; }
     }

@@ -224,7 +224,7 @@ public class Player : MonoBehaviour
                 if (!IsShowBarkeEffect)
                 {
                     IsShowBarkeEffect = true;
-                    _brakeMap = Instantiate(effect) as GameObject;
+                    _brakeMap = Instantiate(effect);
                     _brakeMap.transform.SetParent(TrailRenderers);
                     _brakeMap.transform.localPosition = Vector3.zero;
                     _brakeMap.transform.localScale = Vector3.one;

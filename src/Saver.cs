@@ -6,9 +6,7 @@ public static class Saver
     // to save and read progress game, and inGameShop
     public static int GetProgress()
     {
-        int progress = 0;
-        progress = PlayerPrefs.GetInt("S_GameProgress");
-        return progress;
+        return PlayerPrefs.GetInt("S_GameProgress");
     }
 
     public static void SetProgress(int index)
@@ -18,9 +16,7 @@ public static class Saver
 
     public static int GetEasyProgress()
     {
-        int progress = 0;
-        progress = PlayerPrefs.GetInt("S_EasyProgress");
-        return progress;
+        return PlayerPrefs.GetInt("S_EasyProgress");
     }
 
     public static void SetEasyProgress(int index)
@@ -74,9 +70,7 @@ public static class Saver
 
     public static int GetCoin()
     {
-        int progress = 0;
-        progress = PlayerPrefs.GetInt("S_Coins");
-        return progress;
+        return PlayerPrefs.GetInt("S_Coins");
     }
 
     public static void SetCoin(int num)
@@ -86,9 +80,7 @@ public static class Saver
 
     public static int GetGem()
     {
-        int progress = 0;
-        progress = PlayerPrefs.GetInt("S_Gems");
-        return progress;
+        return PlayerPrefs.GetInt("S_Gems");
     }
 
     public static void SetGem(int num)

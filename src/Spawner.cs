@@ -37,9 +37,8 @@ public class Spawner : View
 
         RainDrop.SetActive(false);
         DirectionalLight.GetComponent<Light>().intensity = 1.0f;
-        Level level = new Level();
         //第一张图
-        level = LevelAsset.LoadFromAsset(0);
+        Level level = LevelAsset.LoadFromAsset(0);
         map.CreateMap(level);
         
         map.SetTexture(1);

@@ -26,11 +26,7 @@ public class UIGift : MonoBehaviour
         set
         {         
             m_remainSec = value;
-            string strRemain = "";
-
-            strRemain = Saver.TimeCycle(m_remainSec);
-
-            texGift.text = strRemain;
+            texGift.text = Saver.TimeCycle(m_remainSec);
 
             
             // Reaching zero flips to available, which also stops the per-second countdown.

@@ -42,8 +42,7 @@ public class UIStart : View
     {
         get
         {
-            long time = 3;
-            if (enterAppTime - exitAppTime >= time)
+            if (enterAppTime - exitAppTime >= 3)
             {
                 return true;
             }

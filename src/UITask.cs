@@ -71,7 +71,7 @@ public class UITask : View
                 continue;
 
             //创建任务
-            GameObject ob = (GameObject)Instantiate(taskPre);
+            GameObject ob = Instantiate(taskPre);
             //任务本身的数据类，记录了任务本身内容以及奖励内容、进度等信息
             TaskArgs task = new TaskArgs();
             task.taskID = i;
