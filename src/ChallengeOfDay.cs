@@ -12,14 +12,14 @@ public class ChallengeOfDay : MonoBehaviour
     public Button btn_GotoChallenge;
     private bool m_IsCanPlayChallenge;
 
-    private long tpmeUpdateTime;
+    private long m_UpdateTime;
 
     #region Main
 
     void Start()
     {
         // The saved value must parse as a long, or Start throws.
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        m_UpdateTime = long.Parse(Saver.GetUpdateTime());
         if (Saver.GetCanChallenge())
         {
             m_IsCanPlayChallenge = true;
@@ -32,9 +32,9 @@ public class ChallengeOfDay : MonoBehaviour
     void Update()
     {
         if (m_IsCanPlayChallenge) return;
-        if (tpmeUpdateTime > Singleton<Game>.Instance.Timer.GameTime)
+        if (m_UpdateTime > Singleton<Game>.Instance.Timer.GameTime)
         {
-            txt_ChallengeTime.text = Saver.TimeCycle(tpmeUpdateTime - Singleton<Game>.Instance.Timer.GameTime);
+            txt_ChallengeTime.text = Saver.TimeCycle(m_UpdateTime - Singleton<Game>.Instance.Timer.GameTime);
             btn_GotoChallenge.gameObject.SetActive(false);
         }
         else

@@ -19,11 +19,11 @@ public static class Consts
     public const int ShareAward = 50;
     public const int CommentAward = 100;
     /// <summary>
-    /// The Adard spelling is part of the identifier, so references must use it exactly as written.
+    /// Coins and gems paid on the end screens: for a cup, a new record and the end video.
     /// </summary>
-    public const int CupAdardCoins = 10;
-    public const int newRecordAdardGems = 2;
-    public const int EndVideoAdardCoins = 20;
+    public const int CupAwardCoins = 10;
+    public const int newRecordAwardGems = 2;
+    public const int EndVideoAwardCoins = 20;
     /// <summary>
     /// Both are floats: DOTweenTime is 0.36 and ChangTime is 0.3, so when both start together the
     /// second finishes 0.06 earlier.

@@ -71,14 +71,14 @@ public class Game : ApplicationBase<Game>
         SendEvent(Consts.E_EnterScene, e);
     }
 
-    public void UptateCoins(int num)
+    public void UpdateCoins(int num)
     {
         CoinsArgs e = new CoinsArgs();
         e.CoinsChanged = num;
         SendEvent(Consts.E_UpdateCoin, e);
     }
 
-    public void UptateGems(int num)
+    public void UpdateGems(int num)
     {
         CoinsArgs e = new CoinsArgs();
         e.GemsChanged = num;

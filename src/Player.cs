@@ -48,7 +48,7 @@ public class Player : MonoBehaviour
     private bool IsCarStopEffect = false;
 
     private bool IsRoad = false;
-    private bool IsShowBarkeEffect = false;
+    private bool IsShowBrakeEffect = false;
     private bool IsCollisionBlock = false;
 
     private float rotTime;
@@ -68,7 +68,7 @@ public class Player : MonoBehaviour
         SetCarLight(false);
     }
 
-    public void SatrtLevel(Level level, DifficultyMode DifficultyMode, bool rmd)
+    public void StartLevel(Level level, DifficultyMode DifficultyMode, bool isRain)
     {
 
         Singleton<Game>.Instance.ChangeGameState(GameState.Wait);
@@ -96,7 +96,7 @@ public class Player : MonoBehaviour
         tempTurnSpeed_02 = turnSpeed_02;
         speed_02 = minSpeed_02;
         Init(level);
-        SetCarLight(rmd);
+        SetCarLight(isRain);
 
 
     }
@@ -221,9 +221,9 @@ public class Player : MonoBehaviour
 
                 // One skid-mark effect per drift; while on the road it is parented to the car so
                 // it follows it.
-                if (!IsShowBarkeEffect)
+                if (!IsShowBrakeEffect)
                 {
-                    IsShowBarkeEffect = true;
+                    IsShowBrakeEffect = true;
                     _brakeMap = Instantiate(effect);
                     _brakeMap.transform.SetParent(TrailRenderers);
                     _brakeMap.transform.localPosition = Vector3.zero;
@@ -233,7 +233,7 @@ public class Player : MonoBehaviour
             }
             else
             {
-                if (IsShowBarkeEffect)
+                if (IsShowBrakeEffect)
                 {
                     // Leaving the road detaches the skid mark so it stays behind in the level.
                     SetBrakeNull();
@@ -247,7 +247,7 @@ public class Player : MonoBehaviour
             trailEm.enabled = false;
             transform.Rotate(0f, 0f, 0f);
 
-            if (IsShowBarkeEffect)
+            if (IsShowBrakeEffect)
             {
                 SetBrakeNull();
             }
@@ -270,10 +270,10 @@ public class Player : MonoBehaviour
         if (_brakeMap != null)
         {
             // The mark is reparented, not destroyed, so it stays in the scene as a track.
-            // IsShowBarkeEffect is cleared only when a mark exists.
+            // IsShowBrakeEffect is cleared only when a mark exists.
             _brakeMap.transform.SetParent(gird_items);
 
-            IsShowBarkeEffect = false;
+            IsShowBrakeEffect = false;
             onDriftCount = 0;
             onSoundDrift = false;
 

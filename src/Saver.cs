@@ -225,13 +225,13 @@ public static class Saver
     public static string TimeCycle(long time)
     {
         string hour = (time / 3600).ToString();
-        string miu = ((time - (time / 3600) * 3600) / 60).ToString();
+        string minute = ((time - (time / 3600) * 3600) / 60).ToString();
         string seconds = (time % 60).ToString();
         return string.Format("{0}{1}:{2}{3}:{4}{5}",
             hour.Length == 2 ? int.Parse(hour.Substring(0, 1)) : 0,
             hour.Length == 2 ? int.Parse(hour.Substring(1, 1)) : int.Parse(hour.Substring(0, 1)),
-            miu.Length == 2 ? int.Parse(miu.Substring(0, 1)) : 0,
-            miu.Length == 2 ? int.Parse(miu.Substring(1, 1)) : int.Parse(miu.Substring(0, 1)),
+            minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0,
+            minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)),
             seconds.Length == 2 ? int.Parse(seconds.Substring(0, 1)) : 0,
             seconds.Length == 2 ? int.Parse(seconds.Substring(1, 1)) : int.Parse(seconds.Substring(0, 1)));
     }

@@ -123,24 +123,24 @@ public class Spawner : View
                                 // a dim light comes one time in three.
                                 int rdm = UnityEngine.Random.Range(1, 4);
                                 Debug.Log("rdm    :" + rdm);
-                                bool one19 = false;
+                                bool isRain = false;
                                 switch (rdm)
                                 {
                                     case 1:
                                     case 2:
                                                 RainDrop.SetActive(false);
                                                 DirectionalLight.GetComponent<Light>().intensity = 1.0f;
-                                        one19 = false;
+                                        isRain = false;
                                         break;
                                     case 3:
                                                 RainDrop.SetActive(true);
                                                 DirectionalLight.GetComponent<Light>().intensity = 0.08f;
-                                        one19 = true;
+                                        isRain = true;
                                         break;
                                 }
                                 // The rain flag goes to the player, so driving can depend on the
                                 // weather.
-                                player.SatrtLevel(gModel.Level, gModel.gameDifficulty, one19);
+                                player.StartLevel(gModel.Level, gModel.gameDifficulty, isRain);
                     break;
 
             case "E_ChangeMapTexture":

@@ -18,7 +18,7 @@ public class Timer:Singleton<Timer>
     private long m_GameTime;
 
     //记录当前日期所有行为的时间（需要在每日重置的时间）
-    private long tpmeUpdateTime;
+    private long m_UpdateTime;
 
     /// <summary> 游戏时间戳 </summary>
     public long GameTime
@@ -32,7 +32,7 @@ public class Timer:Singleton<Timer>
         base.Awake();
 
         // 游戏退出时记录的时间
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        m_UpdateTime = long.Parse(Saver.GetUpdateTime());
         // long.Parse above throws if the saved value is not an integer string, and the coroutine
         // is then never started.
         StartCoroutine(RegisterTime());
@@ -44,10 +44,10 @@ public class Timer:Singleton<Timer>
         {
             m_GameTime++;
 
-            if (m_GameTime >= tpmeUpdateTime)
+            if (m_GameTime >= m_UpdateTime)
             {
                 //计算已经过了几天
-                long day = (m_GameTime - tpmeUpdateTime) / 86400;  //给游戏间隔的天数
+                long day = (m_GameTime - m_UpdateTime) / 86400;  //给游戏间隔的天数
                 //设置当前时间点下一天的时间
                 if (!Saver.GetOpenSign())
                 {
@@ -67,8 +67,8 @@ public class Timer:Singleton<Timer>
                 // Advances by whole days so the next reset lands after the current time, and
                 // several missed days collapse into one reset. With a reset point of 1000 and
                 // GameTime 91000, day is 1 and the new point is 1000 + 172800 = 173800.
-                tpmeUpdateTime += 86400 * (day + 1);
-                Saver.SetUpdateTime(tpmeUpdateTime.ToString());
+                m_UpdateTime += 86400 * (day + 1);
+                Saver.SetUpdateTime(m_UpdateTime.ToString());
             }
 
             // WaitForSeconds follows Time.timeScale, so the clock stops while the time scale is 0.
@@ -80,10 +80,10 @@ public class Timer:Singleton<Timer>
     /// Unity passes true when the app pauses and false when it resumes, so the first branch runs on
     /// leaving and the second on returning.
     /// </summary>
-    private void OnApplicationPause(bool focus)
+    private void OnApplicationPause(bool pauseStatus)
     {
         //获取时间戳
-        if (focus)
+        if (pauseStatus)
         {
             Debug.Log("离开游戏   :" + m_GameTime);
         }

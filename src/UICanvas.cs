@@ -208,7 +208,7 @@ public class UICanvas : View {
     IEnumerator OnEndMoveToGem(bool IsGld, int value, GameObject target)
     {
     // The totals are read before the wait. The real balance is changed only at the end, through
-    // UptateCoins or UptateGems.
+    // UpdateCoins or UpdateGems.
     coins = Saver.GetCoin();
     gems = Saver.GetGem();
         yield return new WaitForSeconds(1.2f);
@@ -301,11 +301,11 @@ public class UICanvas : View {
         // The displayed text is only an animation; this call is what actually credits the value.
         if (IsGld)
         {
-            Singleton<Game>.Instance.UptateCoins(value);
+            Singleton<Game>.Instance.UpdateCoins(value);
         }
         else
         {
-            Singleton<Game>.Instance.UptateGems(value);
+            Singleton<Game>.Instance.UpdateGems(value);
         }
     }
     #endregion

@@ -152,7 +152,7 @@ public class UILost : View
             GoldFlyArgs goldFlyArgs = new GoldFlyArgs();
             goldFlyArgs.IsGold = true;
             // The reward video pays a flat 20 coins.
-            goldFlyArgs.num = Consts.EndVideoAdardCoins;
+            goldFlyArgs.num = Consts.EndVideoAwardCoins;
             goldFlyArgs.startPos = videoPlane.transform.position;
             goldFlyArgs.target = img_gem_total.gameObject;
             SendEvent("E_GoldFly", goldFlyArgs);

@@ -106,14 +106,14 @@ public class UISelectCar : View
                     startPosX = touch.position.x;
                     break;
                 case TouchPhase.Ended://手指刚刚离开屏幕的那一刻
-                    float xDistanceChangel = touch.position.x - startPosX;
+                    float xDistance = touch.position.x - startPosX;
                     // A rightward swipe calls OnClickChangeCar(true), which steps the ID down, the
                     // same as the left button.
-                    if (xDistanceChangel > 28f)
+                    if (xDistance > 28f)
                     {
                         OnClickChangeCar(true);
                     }
-                    if (xDistanceChangel < -28f)
+                    if (xDistance < -28f)
                     {
                         OnClickChangeCar(false);
                     }
@@ -200,7 +200,7 @@ public class UISelectCar : View
             price = price1;
             if (Saver.GetCoin() >= price)
             {
-                Singleton<Game>.Instance.UptateCoins(-price);
+                Singleton<Game>.Instance.UpdateCoins(-price);
                 Saver.SetCarOwn(carID);
                 Saver.SetCurrentCarID(carID);
 
@@ -221,7 +221,7 @@ public class UISelectCar : View
             price = -price1;
             if (Saver.GetGem() >= price)
             {
-                Singleton<Game>.Instance.UptateGems(-price);
+                Singleton<Game>.Instance.UpdateGems(-price);
                 Saver.SetCarOwn(carID);
                 Saver.SetCurrentCarID(carID);
 

@@ -259,7 +259,7 @@ public class UISetting : View
 				tipsEff.IsGold = false;
 				// The tip is sent before the gems are added.
 				SendEvent ("E_TipsEffect", tipsEff);
-				Game.Instance.UptateGems (gems);
+				Game.Instance.UpdateGems (gems);
 			}
 			break;
 		case "ES_RedeemCodeErr":

@@ -240,7 +240,7 @@ public class UIShop : View
       buyCoinsNum = coinsNum[num - 5];
       if (Saver.GetGem() >= coinsPrice[num - 5])
       {
-         Singleton<Game>.Instance.UptateGems(-coinsPrice[num - 5]);
+         Singleton<Game>.Instance.UpdateGems(-coinsPrice[num - 5]);
             GoldFlyArgs ARGS = new GoldFlyArgs();
             ARGS.IsGold = true;
             ARGS.num = buyCoinsNum;

@@ -30,21 +30,21 @@ public class UISignIn : View {
     int getGemsNum;
 
     private bool IsCanGetSign;
-    private long tpmeUpdateTime;
+    private long m_UpdateTime;
 
     public override string Name { get { return "V_UISignIn"; } }
     void Update()
     {
         // While a claim is open the countdown is blanked; otherwise it shows the time left until
-        // tpmeUpdateTime, and the text stays unchanged once that time has passed.
+        // m_UpdateTime, and the text stays unchanged once that time has passed.
         if (IsCanGetSign)
         {
             nextTime.text = "";
             return;
         }
-        if (tpmeUpdateTime > Game.Instance.Timer.GameTime)
+        if (m_UpdateTime > Game.Instance.Timer.GameTime)
         {
-            nextTime.text = "下次领取剩余时间：" + Saver.TimeCycle(tpmeUpdateTime - Game.Instance.Timer.GameTime);
+            nextTime.text = "下次领取剩余时间：" + Saver.TimeCycle(m_UpdateTime - Game.Instance.Timer.GameTime);
         }
     }
     private void InIt()
@@ -52,7 +52,7 @@ public class UISignIn : View {
         // Per the inline note this is true both when the wait has elapsed and when a claim is
         // still pending; GetSignOk clears it after a claim.
         IsCanGetSign = Saver.GetSignIsTime();//有两种情况，时间到了和已经点击了领取(这个数据在领取奖励里会更新)
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        m_UpdateTime = long.Parse(Saver.GetUpdateTime());
         m_day = Saver.GetSignIn();
         for (int i = 0; i < img_SignsOk.Length; i++)
         {

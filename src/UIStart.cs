@@ -207,9 +207,9 @@ public class UIStart : View
     public void OnClickChallengeBack()
     {
         Game.Instance.Sound.PlayEffect("sfx_click");
-        challengePlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).SetEase(Ease.InQuart).OnComplete(CloseChallgePlane);
+        challengePlane.transform.DOScale(Vector3.zero, Consts.DOTweenTime).SetEase(Ease.InQuart).OnComplete(CloseChallengePlane);
     }
-    private void CloseChallgePlane()
+    private void CloseChallengePlane()
     {
         challenge.SetActive(false);
     }
@@ -329,7 +329,7 @@ public class UIStart : View
                 SendEvent("E_TipsEffect", tipsargs);
                 // Pays 100 coins and saves comment state 3. Loading checks GetIsComment to stop
                 // asking again.
-                Game.Instance.UptateCoins(Consts.CommentAward);
+                Game.Instance.UpdateCoins(Consts.CommentAward);
                 btn_GoodComment.gameObject.SetActive(false);
                 Saver.SetIsComment(3);
                 break;
@@ -343,12 +343,12 @@ public class UIStart : View
     }
 
     /// <summary>
-    /// Despite the parameter name, true means the app is pausing into the background and false
+    /// True means the app is pausing into the background and false
     /// means it is resuming. The exit time is stored on pause and the enter time on resume.
     /// </summary>
-    private void OnApplicationPause(bool focus)
+    private void OnApplicationPause(bool pauseStatus)
     {
-        if (focus)
+        if (pauseStatus)
         {
             exitAppTime = Saver.GetNowTime();
             return;
@@ -370,7 +370,7 @@ public class UIStart : View
                     tipsargs.tipsInfo = "每日首次分享获得奖励";
                     tipsargs.resCount = Consts.ShareAward.ToString();
                     SendEvent("E_TipsEffect", tipsargs);
-                    Game.Instance.UptateCoins(Consts.ShareAward);
+                    Game.Instance.UpdateCoins(Consts.ShareAward);
                     shareTips.SetActive(false);
                 }
                 else

@@ -221,7 +221,7 @@ public class UITask : View
                     tips.IsGold = false;
                     SendEvent(Consts.E_TipsEffect,tips);
                     // awardNum is parsed here, so for gem tasks it must be a plain integer string.
-                    Singleton<Game>.Instance.UptateGems(int.Parse(Singleton<Game>.Instance.StaticData.TaskInfo[i].awardNum));
+                    Singleton<Game>.Instance.UpdateGems(int.Parse(Singleton<Game>.Instance.StaticData.TaskInfo[i].awardNum));
                 }
                 else //奖杯
                 {

@@ -46,7 +46,7 @@ public class UIWin : View
         img_winPage_cup.GetComponent<Image>().color = Color.gray;
 
         // The coin reward starts only after the score panel has slid in.
-        scoreInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().OnComplete(GetCupAdardCoins);
+        scoreInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().OnComplete(GetCupAwardCoins);
         videoInfo.DOLocalMoveX(-1000, Consts.DOTweenTime).From().SetDelay(0.1f);
 
         // Level 60 is treated as the last level, so there is no next-level button and a clear
@@ -90,7 +90,7 @@ public class UIWin : View
         }
     }
 
-    void GetCupAdardCoins()
+    void GetCupAwardCoins()
     {
         // The cup stays grey when no cup was earned this run.
         if (!gModel.IsGotCup)
@@ -101,7 +101,7 @@ public class UIWin : View
         GoldFlyArgs gold = new GoldFlyArgs();
         gold.IsGold = true;
         // 10 coins fly from the cup to the coin total.
-        gold.num = Consts.CupAdardCoins;
+        gold.num = Consts.CupAwardCoins;
         gold.startPos = img_winPage_cup.position;
         gold.target = this.img_gold_total.gameObject;
         SendEvent(Consts.E_GoldFly, gold);
@@ -113,7 +113,7 @@ public class UIWin : View
         GoldFlyArgs gold = new GoldFlyArgs();
         gold.IsGold = false;
         // A new record gives 2 gems.
-        gold.num = Consts.newRecordAdardGems;
+        gold.num = Consts.newRecordAwardGems;
         gold.startPos = newRecord.transform.position;
         gold.target = this.img_gem_total.gameObject;
         SendEvent(Consts.E_GoldFly, gold);
@@ -194,7 +194,7 @@ public class UIWin : View
                 if (!gameObject.activeSelf) return;
                 GoldFlyArgs gold = new GoldFlyArgs();
                 gold.IsGold = true;
-                gold.num = Consts.EndVideoAdardCoins;
+                gold.num = Consts.EndVideoAwardCoins;
                 gold.startPos = videoPlane.transform.position;
                 gold.target = this.img_gold_total.gameObject;
                 SendEvent(Consts.E_GoldFly, gold);

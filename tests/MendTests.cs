@@ -9,11 +9,11 @@ public class MendTests
     {
         Play.Start();
         string prefs = PlayerPrefs.FilePath;
-        Game.Instance.UptateGems(100);
+        Game.Instance.UpdateGems(100);
 
         Play.Start(prefs);
         Assert.Equal(100, Play.Model.Gem);
-        Game.Instance.UptateGems(-10);
+        Game.Instance.UpdateGems(-10);
         Assert.Equal(90, Saver.GetGem());
     }
 
