@@ -103,9 +103,9 @@ public class GameModel : Model {
         {
             m_coins = value;
             Saver.SetCoin(m_coins);
-            CoinsArgs aa = new CoinsArgs();
-            aa.TotalCoins = Coin;
-            SendEvent("EV_UpdateCoin", aa);
+            CoinsArgs args = new CoinsArgs();
+            args.TotalCoins = Coin;
+            SendEvent("EV_UpdateCoin", args);
         }
     }
 
@@ -120,9 +120,9 @@ public class GameModel : Model {
         {
             m_Gems = value;
             Saver.SetGem(m_Gems);
-            CoinsArgs aa = new CoinsArgs();
-            aa.TotalGems = Gem;
-            SendEvent("EV_UpdateGem", aa);
+            CoinsArgs args = new CoinsArgs();
+            args.TotalGems = Gem;
+            SendEvent("EV_UpdateGem", args);
         }
     }
     #endregion

@@ -31,10 +31,10 @@ public class Garage : MonoBehaviour {
 
 	public void Hide(){
 		this.gameObject.SetActive(false);
-		DestroyAllBrakeEffect();
+		DestroyAllCars();
 	}
 
-	void DestroyAllBrakeEffect(){
+	void DestroyAllCars(){
 		// Destroy takes effect at the end of the frame, so childCount stays fixed during this loop
 		// and every child is removed.
 		for (int i=0;i<GarageGrid.childCount;i++)

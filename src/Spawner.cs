@@ -48,11 +48,11 @@ public class Spawner : View
 
     public void AddEffectFor3DScene(string str, Vector3 pos)
     {
-        GameObject FX_Brake = GameObject.Instantiate(Resources.Load("Effect/3DFX/" + str, typeof(GameObject))) as GameObject;
-        FX_Brake.transform.SetParent(UI_FX_Top);
-        FX_Brake.transform.localPosition = pos;
-        FX_Brake.transform.localScale = Vector3.one;
-        GameObject.Destroy(FX_Brake, 5f);
+        GameObject effect = GameObject.Instantiate(Resources.Load("Effect/3DFX/" + str, typeof(GameObject))) as GameObject;
+        effect.transform.SetParent(UI_FX_Top);
+        effect.transform.localPosition = pos;
+        effect.transform.localScale = Vector3.one;
+        GameObject.Destroy(effect, 5f);
     }
     //销毁刹车特效
     private void DestroyAllBrakeEffect()

@@ -55,32 +55,32 @@ public class UICanvas : View {
             
             case "E_PlayUIEffect":
                 {
-                    EffectArgs aa = (EffectArgs)data;
-                    AddEffectForUI(aa.name);
+                    EffectArgs args = (EffectArgs)data;
+                    AddEffectForUI(args.name);
                 }
                 break;
             case "E_GoldFly":
                 {
-                    GoldFlyArgs aa = (GoldFlyArgs)data;
-                    GoldFlyAnim(aa);
+                    GoldFlyArgs args = (GoldFlyArgs)data;
+                    GoldFlyAnim(args);
                 }
                 break;
             case "E_TipsEffect":
                 {
-                    TipsEffectArgs aa = (TipsEffectArgs)data;
-                    PlayTipsEffect(aa);
+                    TipsEffectArgs args = (TipsEffectArgs)data;
+                    PlayTipsEffect(args);
                 }
                 break;
             case "E_WindowTips":
                 {
-                    WindowTipsArgs aa = (WindowTipsArgs)data;
-                    PlayWindowTips(aa);
+                    WindowTipsArgs args = (WindowTipsArgs)data;
+                    PlayWindowTips(args);
                 }
                 break;
             case "E_MedalFly":
                 {
-                    MedalFlyArgs aa = (MedalFlyArgs)data;
-                    MedalFly(aa);
+                    MedalFlyArgs args = (MedalFlyArgs)data;
+                    MedalFly(args);
                 }
                 break;
         }
@@ -92,7 +92,7 @@ public class UICanvas : View {
     /// <summary>
     /// 播放窗口提示
     /// </summary>
-    private void PlayWindowTips(WindowTipsArgs aa)
+    private void PlayWindowTips(WindowTipsArgs args)
     {
         // Only one window tip is kept: a new one replaces the old.
         if (WindowTips != null)
@@ -100,7 +100,7 @@ public class UICanvas : View {
             Destroy(WindowTips);
         }
         WindowTips = GameObject.Instantiate(Resources.Load("Effect/UIFX/WindowTips", typeof(GameObject))) as GameObject;
-        WindowTips.GetComponent<WindowTips>().Init(aa);
+        WindowTips.GetComponent<WindowTips>().Init(args);
         WindowTips.transform.SetParent(gird_Effect);
         WindowTips.transform.localPosition = new Vector3(0, 60, 0);
         WindowTips.transform.localScale = Vector3.one;
@@ -112,23 +112,23 @@ public class UICanvas : View {
     /// <param name="str"></param>
     private void AddEffectForUI(string str)
     {
-        GameObject red = GameObject.Instantiate(Resources.Load("Effect/UIFX/" + str, typeof(GameObject))) as GameObject;
-        red.transform.SetParent(gird_Effect);
-        red.transform.localPosition = new Vector3(0, 46, 0);
-        red.transform.localScale = Vector3.one;
+        GameObject effect = GameObject.Instantiate(Resources.Load("Effect/UIFX/" + str, typeof(GameObject))) as GameObject;
+        effect.transform.SetParent(gird_Effect);
+        effect.transform.localPosition = new Vector3(0, 46, 0);
+        effect.transform.localScale = Vector3.one;
         // From() plays the scale from zero up to one, so the effect pops in.
-        red.transform.DOScale(Vector3.zero, 0.2f).From();
+        effect.transform.DOScale(Vector3.zero, 0.2f).From();
 
-        GameObject.Destroy(red, 1.6f);
+        GameObject.Destroy(effect, 1.6f);
     }
     //勋章飞落动画
-    private void MedalFly(MedalFlyArgs aa)
+    private void MedalFly(MedalFlyArgs args)
     {
         GameObject medal = GameObject.Instantiate(Resources.Load("Effect/UIFX/MedalFly", typeof(GameObject))) as GameObject;
-        medal.GetComponent<Image>().overrideSprite = Resources.Load(aa.name, typeof(Sprite)) as Sprite;
+        medal.GetComponent<Image>().overrideSprite = Resources.Load(args.name, typeof(Sprite)) as Sprite;
         medal.transform.SetParent(gird_Effect);
         // startPos is a world position; the first move that follows is in local space.
-        medal.transform.position = aa.startPos;
+        medal.transform.position = args.startPos;
         medal.transform.localScale = Vector3.one;
         medal.transform.DOLocalMove(new Vector3(0, 58, 0), 0.6f).SetEase(Ease.Linear).OnComplete(() =>
         {
@@ -150,10 +150,10 @@ public class UICanvas : View {
     /// <summary>
     /// 提示文本飞出
     /// </summary>
-    public void PlayTipsEffect(TipsEffectArgs aa)
+    public void PlayTipsEffect(TipsEffectArgs args)
     {
         GameObject tipsFX = GameObject.Instantiate(Resources.Load("Effect/UIFX/TipsEffectPre", typeof(GameObject))) as GameObject;
-        tipsFX.GetComponent<TipsEffect>().Init(aa);
+        tipsFX.GetComponent<TipsEffect>().Init(args);
         tipsFX.transform.SetParent(gird_Effect);
         tipsFX.transform.localPosition = new Vector3(0, 100, 0);
         tipsFX.transform.localScale = Vector3.one;
@@ -165,10 +165,10 @@ public class UICanvas : View {
     /// <summary>
     /// 收集奖励动画
     /// </summary>
-    private void GoldFlyAnim(GoldFlyArgs aa)
+    private void GoldFlyAnim(GoldFlyArgs args)
     {
         string str = "";
-        if (aa.IsGold)
+        if (args.IsGold)
         {
             str = "Effect/UIFX/GoldFlyPre";
             
@@ -179,33 +179,33 @@ public class UICanvas : View {
         }
 
         // At most 10 icons are shown; the counter below still adds the full num.
-        int a = aa.num;
-        if (aa.num > 10)
+        int iconCount = args.num;
+        if (args.num > 10)
         {
-            a = 10;
+            iconCount = 10;
         }
 
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < iconCount; i++)
         {
             GameObject point = GameObject.Instantiate(Resources.Load(str, typeof(GameObject))) as GameObject;
             point.transform.SetParent(gird_Effect);
-            point.transform.position = aa.startPos;
+            point.transform.position = args.startPos;
             point.transform.localScale = Vector3.one;
             Vector3 rdm = new Vector3(UnityEngine.Random.Range(-40, 40), UnityEngine.Random.Range(-40, 40), UnityEngine.Random.Range(0, 0));
             
             point.transform.rotation = Quaternion.Euler(0f,0f,0f);
            
-            point.transform.DOMove(aa.startPos - rdm, 0.5f).SetDelay(delay * i);
+            point.transform.DOMove(args.startPos - rdm, 0.5f).SetDelay(delay * i);
             point.transform.DOScale(Vector3.zero, 0.5f).From().SetDelay(delay * i);
             // Starts after the scatter ends (0.8 s plus the stagger); Destroy at 1.2 s plus the
             // stagger leaves time for the 0.3 s flight to finish.
-            point.transform.DOMove(aa.target.transform.position, 0.3f).SetDelay(0.8f + i * delay);
+            point.transform.DOMove(args.target.transform.position, 0.3f).SetDelay(0.8f + i * delay);
             GameObject.Destroy(point, 1.2f + i * delay);
         }
-        StartCoroutine(OnEndMoveToGem(aa.IsGold, aa.num, aa.target));
+        StartCoroutine(OnEndMoveToGem(args.IsGold, args.num, args.target));
     }
 
-    IEnumerator OnEndMoveToGem(bool IsGld, int value, GameObject target)
+    IEnumerator OnEndMoveToGem(bool isGold, int value, GameObject target)
     {
     // The totals are read before the wait. The real balance is changed only at the end, through
     // UpdateCoins or UpdateGems.
@@ -218,7 +218,7 @@ public class UICanvas : View {
         {
             for (int i = 0; i < value; i++)
             {
-                if (IsGld)
+                if (isGold)
                 {
                     coins += 1;
                     target.transform.Find("txt_coins").GetComponent<Text>().text = coins.ToString();
@@ -239,19 +239,19 @@ public class UICanvas : View {
             // Multiples of 10 give 10 equal ticks, for example 50 gives 10 ticks of 5.
             if (value % count == 0)
             {
-                int value2 = value / count;
+                int step = value / count;
                 for (int i = 0; i < count; i++)
                 {
                    
-                    if (IsGld)
+                    if (isGold)
                     {
-                        coins += value2;
+                        coins += step;
                         target.transform.Find("txt_coins").GetComponent<Text>().text = coins.ToString();
                         target.transform.Find("txt_coins").GetComponent<Text>().transform.DOScale(new Vector3(1.1f, 1.1f,1.1f), 0.08f).From();
                     }
                     else
                     {
-                        gems += value2;
+                        gems += step;
                         target.transform.Find("txt_coins").GetComponent<Text>().text = gems.ToString();
                         target.transform.Find("txt_coins").GetComponent<Text>().transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.08f).From();
                     }
@@ -263,35 +263,35 @@ public class UICanvas : View {
             {
                 // Otherwise 9 equal ticks and then the remainder, for example 23 gives 23 % 9 = 5,
                 // so 9 ticks of (23-5)/9 = 2 and then 5, which adds up to 23.
-                int jump = value % (count - 1);
-                int value2 = (value - jump) / (count - 1);
+                int remainder = value % (count - 1);
+                int step = (value - remainder) / (count - 1);
 
                 for (int i = 0; i < count-1; i++)
                 {
-                    if (IsGld)
+                    if (isGold)
                     {
-                        coins += value2;
+                        coins += step;
                         target.transform.Find("txt_coins").GetComponent<Text>().text = coins.ToString();
                         target.transform.Find("txt_coins").GetComponent<Text>().transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.08f).From();
                     }
                     else
                     {
-                        gems += value2;
+                        gems += step;
                         target.transform.Find("txt_coins").GetComponent<Text>().text = gems.ToString();
                         target.transform.Find("txt_coins").GetComponent<Text>().transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.08f).From();
                     }
                     Singleton<Game>.Instance.Sound.PlayEffect("sfx_coin");
                     yield return new WaitForSeconds(delay);
                 }
-                if (IsGld)
+                if (isGold)
                 {
-                    coins += jump;
+                    coins += remainder;
                     target.transform.Find("txt_coins").GetComponent<Text>().text = coins.ToString();
                     target.transform.Find("txt_coins").GetComponent<Text>().transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.08f).From();
                 }
                 else
                 {
-                    gems += jump;
+                    gems += remainder;
                     target.transform.Find("txt_coins").GetComponent<Text>().text = gems.ToString();
                     target.transform.Find("txt_coins").GetComponent<Text>().transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.08f).From();
                 }
@@ -299,7 +299,7 @@ public class UICanvas : View {
         }
 
         // The displayed text is only an animation; this call is what actually credits the value.
-        if (IsGld)
+        if (isGold)
         {
             Singleton<Game>.Instance.UpdateCoins(value);
         }

@@ -24,7 +24,7 @@ public class UISelectLevel : View
     public Text text_levelPage_world;
     public Text text_Model;
 
-    Vector3 v1, v2, v3;
+    Vector3 nextPagePos, prePagePos, backPos;
 
 
     GameModel gModel;
@@ -150,9 +150,9 @@ public class UISelectLevel : View
         gameObject.SetActive(true);
         // Button positions are saved before the From tweens move them, so CloseView can put them
         // back for the next Show.
-        v1 = btn_nextPage.transform.localPosition;
-        v2 = btn_prePage.transform.localPosition;
-        v3 = btn_back.transform.localPosition;
+        nextPagePos = btn_nextPage.transform.localPosition;
+        prePagePos = btn_prePage.transform.localPosition;
+        backPos = btn_back.transform.localPosition;
 
         gModel = GetModel<GameModel>();
 
@@ -190,9 +190,9 @@ public class UISelectLevel : View
     {
         gameObject.SetActive(false);
 
-        btn_nextPage.transform.localPosition = v1;
-        btn_prePage.transform.localPosition = v2;
-        btn_back.transform.localPosition = v3;
+        btn_nextPage.transform.localPosition = nextPagePos;
+        btn_prePage.transform.localPosition = prePagePos;
+        btn_back.transform.localPosition = backPos;
     }
 
     public override void UnRegisterEvents()

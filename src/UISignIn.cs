@@ -22,8 +22,8 @@ public class UISignIn : View {
     public Text nextTime;
     public Transform coinsPlane;
     private float changeTime = Consts.DOTweenTime;
-    Vector3 v1;
-    Vector3 v2;
+    Vector3 coinsPlanePos;
+    Vector3 btnBackPos;
     private int m_day;//第几天了
 
     int getCoinsNum;
@@ -90,8 +90,8 @@ public class UISignIn : View {
         this.gameObject.SetActive(true);
         txtCoin.text = Saver.GetCoin().ToString();
         txtGem.text = Saver.GetGem().ToString();
-        v1 = coinsPlane.localPosition;
-        v2 = btnBack.localPosition;
+        coinsPlanePos = coinsPlane.localPosition;
+        btnBackPos = btnBack.localPosition;
         // The box's resting position is forced to y 38 before the From tween, since Hide leaves it
         // at -600.
         box.localPosition = new Vector3(0, 38, 0);
@@ -114,8 +114,8 @@ public class UISignIn : View {
     {
         this.gameObject.SetActive(false);
         // Only coinsPlane and btnBack are restored here; box is reset in Show.
-        coinsPlane.localPosition = v1;
-        btnBack.localPosition = v2;
+        coinsPlane.localPosition = coinsPlanePos;
+        btnBack.localPosition = btnBackPos;
         SendEvent("E_UIStart");
     }
 

@@ -25,10 +25,10 @@ public class UIStart : View
     public GameObject btn_simply;
     public GameObject btn_suffering;
     private float changeTime = Consts.DOTweenTime;
-    Vector3 v1;
-    Vector3 v2;
-    Vector3 v3;
-    Vector3 v4;
+    Vector3 logoPos;
+    Vector3 btnItemsLeftPos;
+    Vector3 btnItemsRightPos;
+    Vector3 startBtnItemsPos;
     public override string Name { get { return "V_UIStart"; } }
     private bool m_IsBackstage;
     private long exitAppTime;
@@ -106,10 +106,10 @@ public class UIStart : View
         this.gameObject.SetActive(true);
         gModel = GetModel<GameModel>();
         Loading();
-        v1 = logo.localPosition;
-        v2 = btnItemsLeft.localPosition;
-        v3 = btnItemsRight.localPosition;
-        v4 = startBtnItems.localPosition;
+        logoPos = logo.localPosition;
+        btnItemsLeftPos = btnItemsLeft.localPosition;
+        btnItemsRightPos = btnItemsRight.localPosition;
+        startBtnItemsPos = startBtnItems.localPosition;
         logo.DOLocalMoveY(500, changeTime).From().SetEase(Ease.Linear).SetDelay(0.1f);//logo的动画效果
         btnItemsLeft.DOLocalMoveX(-1000, changeTime).From().SetEase(Ease.Linear).SetDelay(0.1f);
         btnItemsRight.DOLocalMoveX(1000, changeTime).From().SetEase(Ease.Linear).SetDelay(0.1f);
@@ -127,10 +127,10 @@ public class UIStart : View
     private void CloseView()
     {
         this.gameObject.SetActive(false);
-        logo.localPosition = v1;
-        btnItemsLeft.localPosition = v2;
-        btnItemsRight.localPosition = v3;
-        startBtnItems.localPosition = v4;
+        logo.localPosition = logoPos;
+        btnItemsLeft.localPosition = btnItemsLeftPos;
+        btnItemsRight.localPosition = btnItemsRightPos;
+        startBtnItems.localPosition = startBtnItemsPos;
     }
 
     private bool AchieveTips()

@@ -15,7 +15,7 @@ public class UITask : View
     public GameObject DailyMission;
     public Transform box, coins, btnBack, groupItem;
     public GameObject taskPre;
-    private Vector3 v1, v2, v3;
+    private Vector3 boxPos, coinsPos, btnBackPos;
     private float changeTime = 0.28f;
 
     private Dictionary<int, GameObject> taskMap = new Dictionary<int, GameObject> ();
@@ -118,9 +118,9 @@ public class UITask : View
 
         // Resting positions are saved before the From() tweens move the panels, so CloseView can
         // put them back after Hide slides them away.
-        v1 = box.localPosition;
-        v2 = coins.localPosition;
-        v3 = btnBack.localPosition;
+        boxPos = box.localPosition;
+        coinsPos = coins.localPosition;
+        btnBackPos = btnBack.localPosition;
 
         LoadDailyMission();
         LoadAllTask();
@@ -144,9 +144,9 @@ public class UITask : View
     private void CloseView()
     {
         gameObject.SetActive(false);
-        box.localPosition = v1;
-        coins.localPosition = v2;
-        btnBack.localPosition = v3;
+        box.localPosition = boxPos;
+        coins.localPosition = coinsPos;
+        btnBack.localPosition = btnBackPos;
         SendEvent(Consts.E_UIStart);
     }
 
