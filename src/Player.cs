@@ -77,7 +77,7 @@ public class Player : MonoBehaviour
 
         if (gameDifficulty == DifficultyMode.Easy)
         {
-            // Novice values overwrite the ones ChangeCar loaded from CarInfo; other modes keep
+            // Easy values overwrite the ones ChangeCar loaded from CarInfo; other modes keep
             // them, and they persist until the next ChangeCar.
             maxSpeed_02 = Singleton<Game>.Instance.StaticData.CarInfo[m_carID + 1].maxSpeed * 0.85f;
             friction_02 = Singleton<Game>.Instance.StaticData.CarInfo[m_carID + 1].friction - 0.007f;
@@ -122,8 +122,8 @@ public class Player : MonoBehaviour
 
     void FixedUpdate()
     {
-        // During Init the car circles on its own: constant force and a fixed yaw of 1.1 degrees
-        // per physics step, with no player input.
+        // In the Default state the car circles on its own: constant force and a fixed yaw of 1.1
+        // degrees per physics step, with no player input.
         if (Singleton<Game>.Instance.gState == GameState.Default)
         {
             rb.AddForce(transform.forward * speed_01 * Time.deltaTime);
@@ -296,7 +296,7 @@ public class Player : MonoBehaviour
         if (isSuccess)
         {
             // Win must be set before IsCarStopEffect; FixedUpdate runs the spin only outside the
-            // Init state.
+            // Default state.
             Singleton<Game>.Instance.ChangeGameState(GameState.Win);
             Singleton<Game>.Instance.Sound.PlayEffect("sfx_car_stop");
 

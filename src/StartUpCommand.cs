@@ -19,7 +19,7 @@ public class StartUpCommand : Controller
         RegisterController(Consts.E_GameStart, typeof(GameStartCommand));
         RegisterController(Consts.E_Restart, typeof(RestartGameCommand));
         RegisterController(Consts.E_GameOver, typeof(GameOverCommand));
-        // These two events are registered by literal names, not EventDefine constants, so senders
+        // These two events are registered by literal names, not Consts constants, so senders
         // must use the same strings.
         RegisterController("E_UpdateCoin", typeof(UpdateCoinCommnad));
         RegisterController("E_UpdateGem", typeof(UpdateGemCommnad));

@@ -57,7 +57,7 @@ public class UIWait : View
 
         if (gModel.gameDifficulty == DifficultyMode.Easy)
         {
-            // Best times are stored apart per difficulty; Normarl uses the Easy record.
+            // Best times are stored apart per difficulty; Easy mode reads the Easy record.
             savedTime = Saver.GetLevelCompleteTimeToEasy(gModel.PlayLevelIndex);
         }
         else
