@@ -14,10 +14,9 @@ public class FacetedWater : MonoBehaviour
     void Start()
     {
         mesh = GetComponent<MeshFilter>().mesh;
-        int i = 0;
         // One peak per vertex, so the vertex count must not grow after Start.
         randomTimes = new float[mesh.vertices.Length];
-        for (; i < mesh.vertices.Length; i++)
+        for (int i = 0; i < mesh.vertices.Length; i++)
         {
             randomTimes[i] = Random.Range(range.x, range.y);
         }
@@ -26,12 +25,11 @@ public class FacetedWater : MonoBehaviour
     {
         mesh = GetComponent<MeshFilter>().mesh;
         Vector3[] vertices = mesh.vertices;
-        Vector3[] normals = mesh.normals;
         for (int i = 0; i < vertices.Length; i++)
         {
             // Example: with speed 1 and a peak of 0.5, at time 0.75 the height is 0.25 and
             // falling.
-            vertices[i].y = 1 * Mathf.PingPong(Time.time * speed, (randomTimes[i]));
+            vertices[i].y = Mathf.PingPong(Time.time * speed, randomTimes[i]);
         }
         mesh.vertices = vertices;
     }
