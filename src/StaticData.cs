@@ -153,7 +153,7 @@ public class StaticData : Singleton<StaticData>
                 // awardNum stays text because DataTools returns it unparsed.
                 string awardIcon = DataTools.GetAwardIcon(dataIndex);
                 // 将数据值复制到 TaskInfo对象中
-                TaskInfo havaedTaskInfo = new TaskInfo
+                TaskInfo newTaskInfo = new TaskInfo
                 {
                     id = id,
                     name = name,
@@ -166,7 +166,7 @@ public class StaticData : Singleton<StaticData>
                 };
 
                 // 保存任务数据
-                m_TaskInfo.Add(id, havaedTaskInfo);
+                m_TaskInfo.Add(id, newTaskInfo);
             }
             dataIndex++;
         }
