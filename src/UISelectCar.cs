@@ -162,8 +162,8 @@ public class UISelectCar : View
 
         BuyBtn.SetActive(false);
 
-        coinsPlane.DOLocalMoveX(-1000, changeTime).From().SetDelay(0.1f);
-        btnBack.DOLocalMoveX(1000, changeTime).From().SetDelay(0.1f);
+        coinsPlane.DOLocalMoveX(-1000, changeTime).From().SetDelay(delay);
+        btnBack.DOLocalMoveX(1000, changeTime).From().SetDelay(delay);
     }
 
     public void Hide()
